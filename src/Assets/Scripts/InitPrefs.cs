@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class InitPrefs : MonoBehaviour
+{
+	void Start()
+	{
+		PlayerPrefs.DeleteAll();
+	}
+	
+	void Update()
+	{
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public static class Util
+{    
+    public static float getAspectRatio()
+    {
+    	return (float)Screen.height / (float)Screen.width;
+    }
+    
+    public static bool IsQuadrateDevice()
+    {
+    	if (getAspectRatio() <= 1.5f)
+    		return true;
+    	return false;
+    }
+}
