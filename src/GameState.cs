@@ -10,6 +10,8 @@ public class GameState {
   public const int PRIZE_ROOM = 6;
   public const int SETTELEMENT = 7;
   public const int SNAP_SHOOTING = 8;
+  public const int ADJUST_SCREEN = 9;
+  public const int STAGE_CLEAR = 10;
 
   public static int sState = 0;
 

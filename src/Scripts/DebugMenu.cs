@@ -227,9 +227,9 @@ public class DebugMenu : Menu
 			CustomGUI.Label(aRect, "All Prize Collected", mStyle);
 			aRect.x += aRect.width;
 			aRect.width = 128.0f;
-			if(CustomGUI.Button(aRect, GameState.Get(GameState.ID.ALL_PRIZE_COLLECTED).ToString()))
+			if(CustomGUI.Button(aRect, GameState.Get(GameState.ALL_COLLECTED).ToString()))
 			{
-				GameState.Set(GameState.ID.ALL_PRIZE_COLLECTED, (GameState.Get(GameState.ID.ALL_PRIZE_COLLECTED) == false));
+				GameState.Set(GameState.ALL_COLLECTED, (GameState.Get(GameState.ALL_COLLECTED) == false));
 			}
 			
 			aRect.x = 8.0f;
@@ -255,9 +255,9 @@ public class DebugMenu : Menu
 			CustomGUI.Label(aRect, "Unlimited Special Zone", mStyle);
 			aRect.x += aRect.width;
 			aRect.width = 128.0f;
-			if(CustomGUI.Button(aRect, GameState.Get(GameState.ID.UNLIMITED_SPECIAL_ZONE).ToString()))
+			if(CustomGUI.Button(aRect, GameState.Get(GameState.UNLIMITED_SPECIAL_ZONE).ToString()))
 			{
-				GameState.Set(GameState.ID.UNLIMITED_SPECIAL_ZONE, (GameState.Get(GameState.ID.UNLIMITED_SPECIAL_ZONE) == false));
+				GameState.Set(GameState.UNLIMITED_SPECIAL_ZONE, (GameState.Get(GameState.UNLIMITED_SPECIAL_ZONE) == false));
 			}
 			
 			aRect.x = 8.0f;

@@ -56,7 +56,7 @@ public class PlayGuide : MonoBehaviour {
 		
 		if( mTutorialTopRead==false ){
 			lState = 5;
-		}else if( GameState.Get(GameState.EState.PLAY_INTRODUCTION)==false && mOneTimePlayed==true ){
+		}else if( GameState.Get(GameState.SHOOTING)==false && mOneTimePlayed==true ){
 			lState = 6;
 		}else if( mOneTimePlayed==true && mGameMain.IsToShooting() ){
 			if( mInformation.GetQueueCount()==0 && mCameraUp.guiTexture.enabled == false ){
@@ -64,9 +64,9 @@ public class PlayGuide : MonoBehaviour {
 			}else{
 				return;
 			}
-		}else if( GameState.Get(GameState.EState.PAUSE) || GameState.Get(GameState.EState.PLAY_RESULT) || GameState.Get(GameState.EState.ADJUST_SCREEN) ){
+		}else if( GameState.Get(GameState.PAUSE) || GameState.Get(GameState.SETTELEMENT) || GameState.Get(GameState.ADJUST_SCREEN) ){
 			lState = 4;
-		}else if( GameState.Get(GameState.EState.PLAY_INTRODUCTION) ){
+		}else if( GameState.Get(GameState.SHOOTING) ){
 			lState = 3;
 		}else if( mGameMain.IsToShooting() ){
 			lState = 2;

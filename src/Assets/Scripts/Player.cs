@@ -47,10 +47,10 @@ public class Player : MonoBehaviour {
 	public bool	IsShopSpecial() { return mIsShopSpecial; }
 	
 	public void	SetSpecial() {
-		if( GameState.Get(GameState.EState.PAUSE) ){ return; }
-		if( GameState.Get(GameState.EState.PLAY_INTRODUCTION) ){ return; }
-		if( GameState.Get(GameState.EState.PLAY_RESULT) ){ return; }
-		if( GameState.Get(GameState.EState.ADJUST_SCREEN) ){ return; }
+		if( GameState.Get(GameState.PAUSE) ){ return; }
+		if( GameState.Get(GameState.SHOOTING) ){ return; }
+		if( GameState.Get(GameState.SETTELEMENT) ){ return; }
+		if( GameState.Get(GameState.ADJUST_SCREEN) ){ return; }
 		if( mState != EState.WAITING ){ return; }
 		if( SpecialBullet.GetCurrent() == null ){ return; }
 		if( mIsSpecial ){ return; }
@@ -62,10 +62,10 @@ public class Player : MonoBehaviour {
 	}
 	
 	public void	SetShopSpecial() {
-		if( GameState.Get(GameState.EState.PAUSE) ){ return; }
-		if( GameState.Get(GameState.EState.PLAY_INTRODUCTION) ){ return; }
-		if( GameState.Get(GameState.EState.ADJUST_SCREEN) ){ return; }
-		if( GameState.Get(GameState.EState.PLAY_RESULT) ){ return; }
+		if( GameState.Get(GameState.PAUSE) ){ return; }
+		if( GameState.Get(GameState.SHOOTING) ){ return; }
+		if( GameState.Get(GameState.ADJUST_SCREEN) ){ return; }
+		if( GameState.Get(GameState.SETTELEMENT) ){ return; }
 		if( mState != EState.WAITING ){ return; }
 		if( SpecialBullet.IsShopSpecial() == false ){ return; }
 		if( mIsSpecial ){ return; }
@@ -92,7 +92,7 @@ public class Player : MonoBehaviour {
 		
 		mIsUnlimited = iEnable;
 		if( mIsUnlimited ){
-			GameState.Set( GameState.EState.PLAY_INTRODUCTION, true );
+			GameState.Set( GameState.SHOOTING, true );
 			SetNextState( EState.SHOOTING_IN_PREPARATION );
 		}else{
 			if( GetState() != EState.AFTER_THE_FIRE ){
@@ -109,7 +109,7 @@ public class Player : MonoBehaviour {
 		mIsSnapShooting = sw;
 		
 		if( mIsSnapShooting ){
-			GameState.Set( GameState.EState.PLAY_INTRODUCTION, true );
+			GameState.Set( GameState.SHOOTING, true );
 			SetNextState( EState.SHOOTING_IN_PREPARATION );
 		}else{
 			if( GetState() != EState.AFTER_THE_FIRE ){
@@ -128,20 +128,20 @@ public class Player : MonoBehaviour {
 	public void SetUnlimitedPosition( bool iIs ) { mIsUnlimitedPosition = iIs; }
 	
 	public bool	IsToShooting(){
-		if( GameState.Get(GameState.EState.PAUSE) ){ return false; }
-		if( GameState.Get(GameState.EState.PLAY_INTRODUCTION) ){ return false; }
-		if( GameState.Get(GameState.EState.PLAY_RESULT) ){ return false; }
-		if( GameState.Get(GameState.EState.ADJUST_SCREEN) ){ return false; }
+		if( GameState.Get(GameState.PAUSE) ){ return false; }
+		if( GameState.Get(GameState.SHOOTING) ){ return false; }
+		if( GameState.Get(GameState.SETTELEMENT) ){ return false; }
+		if( GameState.Get(GameState.ADJUST_SCREEN) ){ return false; }
 		if( mState != EState.WAITING ){ return false; }
 		if( Cartridge.GetBulletCount() == 0 && mIsSpecial == false && mIsShopSpecial == false){ return false; }
 		return true;
 	}
 	
 	public bool	IsToSnapShooting(bool bullet = true){
-		if( GameState.Get(GameState.EState.PAUSE) ){ return false; }
-		if( GameState.Get(GameState.EState.PLAY_INTRODUCTION) ){ return false; }
-		if( GameState.Get(GameState.EState.PLAY_RESULT) ){ return false; }
-		if( GameState.Get(GameState.EState.ADJUST_SCREEN) ){ return false; }
+		if( GameState.Get(GameState.PAUSE) ){ return false; }
+		if( GameState.Get(GameState.SHOOTING) ){ return false; }
+		if( GameState.Get(GameState.SETTELEMENT) ){ return false; }
+		if( GameState.Get(GameState.ADJUST_SCREEN) ){ return false; }
 		if( mState != EState.WAITING ){ return false; }
 		return true;
 	}
@@ -149,7 +149,7 @@ public class Player : MonoBehaviour {
 	public void ToShooting( )
 	{
 		if( !IsSnapShooting() && !IsToShooting() ){ return; }
-		GameState.Set( GameState.EState.PLAY_INTRODUCTION, true );
+		GameState.Set( GameState.SHOOTING, true );
 		SetNextState( EState.SHOOTING_IN_PREPARATION );
 	}
 	

@@ -9,7 +9,7 @@ public class PlayerState_ToWait : PlayerState {
 	}
 	
 	override protected void Preparate( Player.EState iPreviousState ){
-		GameState.Set( GameState.EState.PLAY_INTRODUCTION, false );
+		GameState.Set( GameState.SHOOTING, false );
 		Player lPlayer = GetPlayer();
 		lPlayer.SetAcceleratorAndSliderEnable( false, true );
 		

@@ -155,8 +155,8 @@ public class Prize : MonoBehaviour {
 			PlayerLevel.AddExp( mExp );
 		}
 		
-		GameObject lObject = Prizes.GetDropEffect();
-		GameMain.CreateObject( lObject, transform.position, Quaternion.identity );
+		GameObject lObject = null;
+		GameMain.CreateObject( Prizes.GetDropEffect(), transform.position, Quaternion.identity );
 
 		Sounds.Play(2);	//！< 音を鳴らす
 		

@@ -43,7 +43,7 @@ public class SpecialZone : MonoBehaviour
 	
 	private void Update ()
 	{
-		if(GameState.Get(GameState.ID.PAUSE)) return;
+		if(GameState.Get(GameState.PAUSE)) return;
 		
 		if(mGenerateSeconds >= GenerateSeconds)
 		{
@@ -70,7 +70,7 @@ public class SpecialZone : MonoBehaviour
 			}
 		}
 		
-		if(GameState.Get(GameState.ID.STAGE_CLEAR) && !mCurtain.IsOpen())
+		if(GameState.Get(GameState.STAGE_CLEAR) && !mCurtain.IsOpen())
 		{
 			// ネタ出し中にステージクリアしたら強制スタート
 			StartZone(true);

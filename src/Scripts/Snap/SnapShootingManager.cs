@@ -114,7 +114,7 @@ public class SnapShootingManager : MonoBehaviour
 		mBear.Escape();
 
 		// ゲーム一時停止
-		GameState.Set(GameState.CHECK.SNAPSHOOTING, true);
+		GameState.Set(GameState.SNAP_SHOOTING, true);
 
 		mCurtain.SetOpen(1.0f);
 		mCurtain.SetStop(true);
@@ -633,7 +633,7 @@ public class SnapShootingManager : MonoBehaviour
 		mSnapShootingLabel.SetSSLevels();
 
 		Sounds.PlayBGM("Normal");
-		GameState.Set(GameState.CHECK.SNAPSHOOTING, false);
+		GameState.Set(GameState.SNAP_SHOOTING, false);
 		mShootingIndex = -1;
 		mIsPlaying = false;
 		mIsTimeRender = false;
@@ -736,7 +736,7 @@ public class SnapShootingManager : MonoBehaviour
 		{
 			PrizeGenerator generator = mPrizeGenerators[i].GetComponent<PrizeGenerator>();
 
-			if (generator.Zone != PrizeGenerator.ZONE.D_01)
+			if (generator.Zone != PrizeParameters.EAppearanceZone.NORMAL)
 			{
 				continue;
 			}
@@ -755,7 +755,7 @@ public class SnapShootingManager : MonoBehaviour
 			{
 				PrizeGenerator generator = mPrizeGenerators[g].GetComponent<PrizeGenerator>();
 			
-				if (generator.Zone != PrizeGenerator.ZONE.D_01)
+				if (generator.Zone != PrizeParameters.EAppearanceZone.NORMAL)
 				{
 					continue;
 				}
@@ -805,7 +805,7 @@ public class SnapShootingManager : MonoBehaviour
 			{
 				PrizeGenerator generator = mPrizeGenerators[g].GetComponent<PrizeGenerator>();
 
-				if (generator.Zone != PrizeGenerator.ZONE.D_01)
+				if (generator.Zone != PrizeParameters.EAppearanceZone.NORMAL)
 				{
 					continue;
 				}

@@ -22,11 +22,11 @@ public class PrizeRoom : MonoBehaviour
         Time.timeScale = 1;
 
 		// GlobalStateの変更
-		if (GameState.Get(GameState.Target.PRIZE_ROOM_ENTERED))
+		if (GameState.Get(GameState.IS_COMPLETE))
 		{
 			Destroy(mComplete);
 		}
-		GameState.Set(GameState.Target.PRIZE_ROOM_ENTERED, true);
+		GameState.Set(GameState.IS_COMPLETE, true);
 	}
 	
 	void Update()

@@ -81,7 +81,7 @@ public class Prizes : MonoBehaviour
 	/// </summary>
 	public static bool IsCollected(int iPrizeID)
 	{
-		return (GameManager.GetPrizeCount(iPrizeID) > 0) || GameState.Get(GameState.Target.GALLERY_COMPLETE);
+		return (GameManager.GetPrizeCount(iPrizeID) > 0) || GameState.Get(GameState.ALL_COLLECTED);
 	}
 
 	/// <summary>
@@ -175,12 +175,12 @@ public class Prizes : MonoBehaviour
 
 		if (sCountDirty)
 		{
-			GameState.Set(GameState.Target.GALLERY_COMPLETE, true);
+			GameState.Set(GameState.ALL_COLLECTED, true);
 			for(int i=0; i<sIDs.Length; i++)
 			{
 				if (GetCount(sIDs[i]) == 0)
 				{
-					GameState.Set(GameState.Target.GALLERY_COMPLETE, false);
+					GameState.Set(GameState.ALL_COLLECTED, false);
 				}
 			}
 			sCountDirty = false;

@@ -62,7 +62,7 @@ public class QuestManager : MonoBehaviour
 			return;
 		}
 
-		GameState.Set(GameState.Target.BOSS_QUARTING, true);
+		GameState.Set(GameState.QUEST, true);
 		mCurtain.SetOpen(-1.0f);
 		mTransform = CreateObject(QuestStart);
 		mIsQuest   = true;
@@ -317,7 +317,7 @@ public class QuestManager : MonoBehaviour
 		mIsQuest       = false;
 		mIsTimeRender  = false;
 		mCurtain.SetOpen(0.0f);
-		GameState.Set(GameState.Target.BOSS_QUARTING, false);
+		GameState.Set(GameState.QUEST, false);
 
 		mState = "Check";
 

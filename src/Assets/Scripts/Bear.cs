@@ -1,0 +1,210 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+//!< カウンターのクマ：コインを弾に替える、クエスト中は退場、壊れた背景の修理、プレゼント
+public class Bear : MonoBehaviour
+{
+	public int   BulletsPerCoin = 30;		//!< コイン1枚で込める弾数
+	public float RepairSeconds  = 1.0f;		//!< 1つ直すのにかかる秒数
+
+	// 現在の状態
+	private string   mState = null;
+	// 修理中かどうか
+	private bool     mIsRepairMode = false;
+	// 直す順番に並べた修理対象
+	private List<RepairObject> mRepairs = new List<RepairObject>();
+	private float    mRepairSeconds = 0.0f;
+	// 渡していないプレゼントの数
+	private int      mPresentCount = 0;
+	// コインの表示
+	private PlayCoin mPlayCoin = null;
+
+	public string GetState()
+	{
+		return mState;
+	}
+
+	public bool IsRepairMode()
+	{
+		return mIsRepairMode;
+	}
+
+	/// <summary>
+	/// コインを弾に替えられるか
+	/// </summary>
+	public bool IsChargeableBullets()
+	{
+		return mState == "Wait" && !mIsRepairMode && PlayCoin.Get() > 0 && Cartridge.GetBulletCount() == 0;
+	}
+
+	/// <summary>
+	/// コイン1枚を弾に替える
+	/// </summary>
+	public void ChargeBullets()
+	{
+		if (!IsChargeableBullets())
+		{
+			return;
+		}
+		PlayCoin.Add(-1);
+		Cartridge.AddBulletCount(BulletsPerCoin);
+		mPlayCoin.OnChargeBullets();
+		Sounds.Play(Sounds.SE_PASSING_COIN);
+		ChangeState("Charge", "Bear_Charge");
+	}
+
+	/// <summary>
+	/// プレイヤーが撃ち始めたので待機のポーズに戻る
+	/// </summary>
+	public void ToWait()
+	{
+		if (mState == "Charge" || mState == "Present")
+		{
+			ChangeState("Wait", "Bear_Wait");
+		}
+	}
+
+	/// <summary>
+	/// クエストやスナップシューティングの間は退場する
+	/// </summary>
+	public void Escape()
+	{
+		ChangeState("Escape", "Bear_Escape");
+	}
+
+	public void AddPresent(int iCount)
+	{
+		mPresentCount += iCount;
+	}
+
+	void Awake()
+	{
+		mState = null;
+		mIsRepairMode = false;
+		mPresentCount = 0;
+	}
+
+	void Start()
+	{
+		mPlayCoin = GameObject.Find("Coin").GetComponent<PlayCoin>();
+		ChangeState("Wait", "Bear_Wait");
+	}
+
+	void Update()
+	{
+		if (mState != null)
+		{
+			SendMessage("Update_" + mState);
+		}
+	}
+
+	void ChangeState(string iState, string iClip)
+	{
+		mState = iState;
+		animation.Play(iClip);
+	}
+
+	void Update_Wait()
+	{
+		// 壊れた背景があれば回収して修理を始める
+		RepairObject[] objects = FindRepairObjects();
+		for (int i = 0; i < objects.Length; i++)
+		{
+			if (objects[i].IsBroken() && !mRepairs.Contains(objects[i]))
+			{
+				objects[i].Recovery();
+				mRepairs.Add(objects[i]);
+			}
+		}
+		if (mRepairs.Count > 0)
+		{
+			mRepairs.Sort((a, b) => a.GetPriority().CompareTo(b.GetPriority()));
+			mIsRepairMode = true;
+			mRepairSeconds = 0.0f;
+			ChangeState("Repair", "Bear_Repair");
+			return;
+		}
+
+		// プレゼントを渡す
+		if (mPresentCount > 0)
+		{
+			mPresentCount--;
+			ChangeState("Present", "Bear_Present");
+		}
+	}
+
+	void Update_Charge()
+	{
+		BackToWait();
+	}
+
+	void Update_Present()
+	{
+		BackToWait();
+	}
+
+	void Update_Escape()
+	{
+		if (animation.isPlaying)
+		{
+			return;
+		}
+		mState = "Away";
+	}
+
+	void Update_Away()
+	{
+		if (GameState.Get(GameState.QUEST) || GameState.Get(GameState.SNAP_SHOOTING))
+		{
+			return;
+		}
+		ChangeState("Return", "Bear_Return");
+	}
+
+	void Update_Return()
+	{
+		BackToWait();
+	}
+
+	void Update_Repair()
+	{
+		// 優先度の順に1つずつ元に戻す
+		mRepairSeconds += Time.deltaTime;
+		if (mRepairSeconds < RepairSeconds)
+		{
+			return;
+		}
+		mRepairSeconds = 0.0f;
+		mRepairs[0].Install();
+		mRepairs.RemoveAt(0);
+		if (mRepairs.Count == 0)
+		{
+			mIsRepairMode = false;
+			ChangeState("Wait", "Bear_Wait");
+		}
+	}
+
+	void BackToWait()
+	{
+		if (animation.isPlaying)
+		{
+			return;
+		}
+		ChangeState("Wait", "Bear_Wait");
+	}
+
+	RepairObject[] FindRepairObjects()
+	{
+		GameObject[] objects = GameObject.FindGameObjectsWithTag("RepairObject");
+		List<RepairObject> list = new List<RepairObject>();
+		for (int i = 0; i < objects.Length; i++)
+		{
+			RepairObject repair = objects[i].GetComponent<RepairObject>();
+			if (repair != null)
+			{
+				list.Add(repair);
+			}
+		}
+		return list.ToArray();
+	}
+}
