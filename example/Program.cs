@@ -85,7 +85,8 @@ public static class Program
 				Console.WriteLine("pinched");
 				break;
 			case "press":
-				Press(a[1], a.Length > 2 ? int.Parse(a[2]) : 1);
+				int hash = line.LastIndexOf(" #");
+				Press(hash > 0 ? line.Substring(6, hash - 6) : line.Substring(6), hash > 0 ? int.Parse(line.Substring(hash + 2)) : 1);
 				break;
 			case "key":
 				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1]));
@@ -159,7 +160,9 @@ public static class Program
 			Console.WriteLine("pressed " + name);
 			return;
 		}
-		GUI.Item item = GUI.LastDrawn.Where(i => (i.Kind == "button" || i.Kind == "field") && i.Name == name).Skip(nth - 1).FirstOrDefault();
+		List<GUI.Item> drawn = GUI.LastDrawn;
+		// a text field is also named by the label drawn just before it
+		GUI.Item item = drawn.Where((i, n) => (i.Kind == "button" || i.Kind == "field") && (i.Name == name || i.Kind == "field" && n > 0 && drawn[n - 1].Kind == "label" && drawn[n - 1].Name == name)).Skip(nth - 1).FirstOrDefault();
 		if (item == null)
 		{
 			Console.WriteLine("no button " + name);
@@ -253,12 +256,14 @@ public static class Program
 			PrizeGenerator g = go.GetComponent<PrizeGenerator>();
 			if (g != null && g.IsPrizeActive() && !Hidden(g)) Console.WriteLine("view shelf " + g.ID + ": " + g.GetPrize().name);
 			RepairObject r = go.GetComponent<RepairObject>();
-			if (r != null) Console.WriteLine("view " + go.name + (r.IsBroken() ? " broken" : !go.rigidbody.isKinematic ? " loose" : go.renderer.enabled ? " standing" : " taken away"));
+			if (r != null) Console.WriteLine("view " + go.name + (!go.renderer.enabled ? " taken away" : r.IsBroken() ? " broken" : !go.rigidbody.isKinematic ? " loose" : " standing"));
 			Animation anim = go.GetComponent<Animation>();
 			if (anim != null && (go.name == "Bear" || go.name == "Boss"))
 			{
 				foreach (AnimationState s in anim) if (anim.IsPlaying(s.name)) Console.WriteLine("view " + go.name + " " + s.name);
 			}
+			if (go.name == "Locator" && go.transform.childCount > 0) Console.WriteLine(string.Format("view prize {0} turned {1:0.0}, zoom {2:0.00}", go.transform.GetChild(0).name, go.transform.localRotation.eulerAngles.y, go.transform.localPosition.z));
+			if (go.GetComponent<Player>() != null) Console.WriteLine("view player " + go.GetComponent<Player>().GetState());
 			if (go.GetComponent<ShootTarget>() != null) Console.WriteLine("view target " + go.name);
 			if (go.GetComponent<Gun>() != null && go.transform.parent != null && go.transform.parent.name == "HandAnimation") Console.WriteLine("view gun " + go.name);
 		}

@@ -132,6 +132,9 @@ public static class Scenes
 
 	static void BuildGameMain(Prefabs p)
 	{
+		// the menus (tagged "Root") start before GameMain puts them away
+		BuildMenus(p);
+
 		// data first: GameManager loads the saved game, Prizes the prize table
 		GameManager gm = Obj("GameManager", null, "GameManager").AddComponent<GameManager>();
 		gm.SaveSeconds = 10.0f;
@@ -345,9 +348,6 @@ public static class Scenes
 		for (int i = 0; i < 4; i++) Obj("SE" + i, sounds).AddComponent<AudioSource>();
 
 		Audio(Obj("ShopReceiver", null), "Coin", 0.2f).gameObject.AddComponent<ShopReceiver>();
-
-		// menus (tagged "Root")
-		BuildMenus(p);
 	}
 
 	static void Curtain(string name, GameObject parent, bool special, float length, float speed, float z)

@@ -1,10 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 
 // Runs the example in a fresh process (the scripts' static state stays apart) and returns what it printed.
 public static class Game
 {
+	// a first start: the play guide's first page is read
+	public static readonly string[] FirstStart = { "frames 5", "press Tutorial1" };
+	public static readonly string[] Charge = { "press ChargeBullets", "frames 20" };
+	public static readonly string[] Shot = { "press Bullet", "frames 30", "touch 240 400", "frames 40" };
+	public static readonly string[] DebugMenu = { "key Escape", "frames 15" };
+	public static readonly string[] Back = { "press Back", "frames 15" };
+
 	public static string NewSave()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "gallery-" + Guid.NewGuid().ToString("N"));
@@ -12,8 +20,15 @@ public static class Game
 		return dir;
 	}
 
-	public static string Run(string save, params string[] commands)
+	// commands are strings or arrays of them
+	public static string Run(string save, params object[] commands)
 	{
+		List<string> lines = new List<string>();
+		foreach (object c in commands)
+		{
+			if (c is string[] list) lines.AddRange(list);
+			else lines.Add((string)c);
+		}
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Example.dll") + "\" --save \"" + save + "\"")
 		{
 			RedirectStandardInput = true,
@@ -22,7 +37,7 @@ public static class Game
 		};
 		using (Process p = Process.Start(info))
 		{
-			p.StandardInput.Write(string.Join("\n", commands) + "\n");
+			p.StandardInput.Write(string.Join("\n", lines) + "\n");
 			p.StandardInput.Close();
 			string output = p.StandardOutput.ReadToEnd();
 			p.WaitForExit();
@@ -41,9 +56,16 @@ public static class Game
 		return null;
 	}
 
-	// the part of the output after the last "show"
-	public static string LastScreen(string output)
+	// a saved game to start from
+	public static void Save(string save, params string[] lines)
 	{
-		return output.Substring(output.LastIndexOf("-- screen"));
+		File.WriteAllLines(Path.Combine(save, "PlayerPrefs.txt"), lines);
+	}
+
+	// the screens printed by "show", in order
+	public static string[] Screens(string output)
+	{
+		string[] parts = output.Split("-- screen");
+		return parts[1..];
 	}
 }

@@ -1,19 +1,322 @@
+using System;
+using System.Globalization;
 using Xunit;
 
+// One test a job of shared/PLAN.md, through the example as a player drives it.
 public class JobTests
 {
 	[Fact]
-	public void Start_LoadsGameMainAndShowsTheHud()
+	public void Job01_Start_LoadsGameMainAndShowsTheHud()
 	{
-		string save = Game.NewSave();
-		string output = Game.Run(save, "frames 5", "show", "quit");
-		string screen = Game.LastScreen(output);
+		string output = Game.Run(Game.NewSave(), "frames 5", "show", "quit");
+		string screen = Game.Screens(output)[0];
 		Assert.Contains("scene GameMain", screen);
 		Assert.Contains("text GamePoint: 0", screen);
 		Assert.Contains("text Level: Lv1", screen);
 		Assert.Contains("text Exp: 0/10", screen);
 		Assert.Contains("text Count: 5", screen);
 		Assert.Contains("text CollectionRate: 0.0%", screen);
+		Assert.Contains("bgm Normal", screen);
 		Assert.DoesNotContain("error", output);
+	}
+
+	[Fact]
+	public void Job02_SaveAndResume_AutosavesWhileIdleAndGoesOnNextStart()
+	{
+		string save = Game.NewSave();
+		// no quit: only the autosave keeps the charge
+		Game.Run(save, Game.FirstStart, Game.Charge, "frames 330");
+		Assert.Equal("30", Game.Saved(save, "BulletCount"));
+		string output = Game.Run(save, "frames 5", "show", "quit");
+		string screen = Game.Screens(output)[0];
+		Assert.Contains("text Count: 4", screen);
+		Assert.DoesNotContain("Tutorial1", screen);
+		Assert.Equal("30", Game.Saved(save, "BulletCount"));
+	}
+
+	[Fact]
+	public void Job03_PlayCoinsHeal_OneCoinAfterTenMinutesAndTheSecondsShown()
+	{
+		string save = Game.NewSave();
+		string past = DateTime.Now.AddSeconds(-700).ToString(CultureInfo.InvariantCulture);
+		Game.Save(save, "i\tisReadGuide\t1", "i\tCoinCount\t0", "s\tCoinHealTime\t" + past);
+		string screen = Game.Screens(Game.Run(save, "frames 5", "show", "quit"))[0];
+		Assert.Contains("text Count: 1", screen);
+		Assert.Matches("text Seconds: (59[0-9]|600)", screen);
+	}
+
+	[Fact]
+	public void Job04_ChargeBullets_ACoinBecomesACartridge()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, "show", Game.Charge, "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("texture ChargeBullets\n", screens[0]);
+		Assert.Contains("texture ChargeBullets dim", screens[1]);
+		Assert.Contains("text Count: 4", screens[1]);
+		Assert.Contains("view Bear Bear_Wait", screens[1]);
+		Assert.Equal("30", Game.Saved(save, "BulletCount"));
+		Assert.Equal("4", Game.Saved(save, "CoinCount"));
+	}
+
+	[Fact]
+	public void Job05_Shoot_ATouchFiresAndUsesABullet()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, "press Bullet", "frames 30", "show", "touch 240 400", "frames 40", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("view player SHOOTING", screens[0]);
+		Assert.Contains("view player WAITING", screens[1]);
+		Assert.Equal("29", Game.Saved(save, "BulletCount"));
+	}
+
+	[Fact]
+	public void Job06_WinAPrize_PointsExpBulletsAndItsCount()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "drop 2", "frames 5", "show", "frames 100", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("texture Prize (Prize_001)", screens[0]);
+		Assert.Contains("text GamePoint: 100", screens[1]);
+		Assert.Contains("text Exp: 5/10", screens[1]);
+		Assert.DoesNotContain("view shelf 2:", screens[1]);
+		Assert.Equal("1", Game.Saved(save, "Prize_001_Count"));
+		Assert.Equal("34", Game.Saved(save, "BulletCount"));
+	}
+
+	[Fact]
+	public void Job07_LevelUp_ThroughTheExpTableToAQuest()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot,
+			Game.DebugMenu, "press PrizeID 1", "type 4", Game.Back,
+			"drop 1", "frames 5", "show", "frames 700", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("text Level: Lv8", screens[0]);
+		Assert.Contains("text Exp: 10/100", screens[0]);
+		Assert.Contains("view Curtain_Quest open", screens[1]);
+		Assert.Contains("bgm Boss", screens[1]);
+		Assert.Equal("8", Game.Saved(save, "Level"));
+		Assert.NotEqual("0", Game.Saved(save, "SpecialBullet"));
+	}
+
+	[Fact]
+	public void Job08_Specials_TheLaserFiresForItsTimeAndTheBazookaExplodes()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot,
+			Game.DebugMenu, "press Laser", "press Shop Special Count", "type 1", Game.Back,
+			"press Special", "frames 30", "touch 240 400", "frames 60", "show", "frames 60", "show",
+			"press ShopSpecial", "frames 30", "show", "touch 240 400", "frames 2", "hit Prize_002_000(Clone)", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("view gun LaserGun(Clone)", screens[0]);
+		Assert.Contains("view player AFTER_THE_FIRE", screens[0]);
+		Assert.Contains("view gun Gun_0(Clone)", screens[1]);
+		Assert.Contains("view gun BazookaGun(Clone)", screens[2]);
+		Assert.DoesNotContain("view Scenery_1 standing", screens[3]);
+		Assert.Equal("0", Game.Saved(save, "ShopSpecial"));
+		Assert.Equal("0", Game.Saved(save, "SpecialBullet"));
+	}
+
+	[Fact]
+	public void Job09_SpecialZone_TheCurtainOpensOnSpecialPrizesAndCloses()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "show", "drop 2", "frames 100", "show", "drop 7", "frames 100", "show", "frames 300", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("view Curtain_Special closed", screens[0]);
+		Assert.DoesNotContain("view shelf 7", screens[0]);
+		Assert.Contains("view Curtain_Special open", screens[1]);
+		Assert.Contains("view shelf 7: Prize_006_000(Clone)", screens[1]);
+		Assert.Contains("text GamePoint: 3100", screens[2]);
+		Assert.Contains("view Curtain_Special closed", screens[3]);
+	}
+
+	[Fact]
+	public void Job10_BossQuest_TargetsShotInTimeWinCoinsAndASpecial()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot,
+			Game.DebugMenu, "press Quest", "type 0", Game.Back, "frames 200", "show",
+			"touch 240 400", "frames 20", "hit Target(Clone)", "touch 240 400", "frames 20", "hit Target(Clone)", "frames 5", "show",
+			"touch 240 400", "frames 20", "hit Target(Clone)", "frames 10", "show", "frames 300", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("bgm Boss", screens[0]);
+		Assert.Contains("gui label 2", screens[0]);
+		Assert.Equal(2, screens[0].Split("view target").Length - 1);
+		Assert.Equal(1, screens[1].Split("view target").Length - 1);
+		Assert.Contains("texture QuestClear(Clone) (Clear)", screens[2]);
+		Assert.Contains("text Count: 7", screens[3]);
+		Assert.Contains("bgm Normal", screens[3]);
+		Assert.Contains("view Bear Bear_Wait", screens[3]);
+		Assert.NotEqual("0", Game.Saved(save, "SpecialBullet"));
+	}
+
+	static readonly string[] SnapRankZero = { "press SnapShooting", "frames 15", "press hayauchi_bg_on", "frames 2", "press dialog_y", "frames 160" };
+
+	[Fact]
+	public void Job11_SnapShooting_ClearedRoundRecordsTimeStarsAndCoins()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "frames 40", SnapRankZero, "show",
+			"drop 1", "frames 3", "drop 4", "frames 3", "show", "frames 400", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("view shelf 1: Prize_001_000(Clone)", screens[0]);
+		Assert.Contains("view shelf 4: Prize_002_000(Clone)", screens[0]);
+		Assert.Contains("text Count: 3", screens[0]);
+		Assert.Contains("texture success0 (SnapSuccess)", screens[1]);
+		Assert.Contains("text Count: 5", screens[2]);
+		Assert.Contains("bgm Normal", screens[2]);
+		Assert.Contains("view shelf 2: Prize_001_000(Clone)", screens[2]);
+		Assert.Equal("1", Game.Saved(save, "SNAP_SHOOTING_000_CLEAR"));
+		Assert.Equal("2", Game.Saved(save, "SNAP_SHOOTING_000_STAR"));
+		Assert.True(float.Parse(Game.Saved(save, "SNAP_SHOOTING_000_TIME"), CultureInfo.InvariantCulture) < 10.0f);
+	}
+
+	[Fact]
+	public void Job12_Upgrade_PointsBuyTheNextGun()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press GamePoint", "type 500", Game.Back,
+			"press Upgrade", "frames 15", "press UpgradeGun", "frames 2", "show", Game.Back, "frames 2", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("gui label 200", screens[0]);
+		Assert.Contains("gui texture GunName_1", screens[0]);
+		Assert.Contains("view gun Gun_1(Clone)", screens[1]);
+		Assert.Equal("1", Game.Saved(save, "GunIndex"));
+		Assert.Equal("200", Game.Saved(save, "GamePoint"));
+	}
+
+	[Fact]
+	public void Job13_Shop_APurchaseGoesToBillingWhichAnswersUnpaid()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, "press Shop", "frames 15", "press Bazooka", "frames 60", "show", "quit");
+		Assert.Contains("AndroidJavaClass jp.brarovik.popcork.InAppBillingHelper.requestMarket(4)", output);
+		Assert.Contains("text Count: 5", Game.Screens(output)[0]);
+		Assert.Equal("0", Game.Saved(save, "ShopSpecial"));
+	}
+
+	[Fact]
+	public void Job14_Collection_ListsTheWonPrizeAndItsDetailTurnsAndZooms()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "drop 2", "frames 100",
+			"press Collection", "frames 15", "show", "press Rank1", "frames 15", "show",
+			"pinch 100 200", "drag 100 300 200 300", "show", Game.Back, "show", Game.Back, "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("gui texture Name_001", screens[0]);
+		Assert.Contains("gui label 001", screens[0]);
+		Assert.Equal(5, screens[0].Split("gui texture UnknownName").Length - 1);
+		Assert.Contains("gui texture Explanation_001", screens[1]);
+		Assert.Contains("gui label 100 ", screens[1]);
+		Assert.Contains("view prize Prize_001_000(Clone) turned 0.0, zoom 5.00", screens[1]);
+		Assert.DoesNotContain("turned 0.0", screens[2]);
+		Assert.DoesNotContain("zoom 5.00", screens[2]);
+		Assert.Contains("gui texture CollectionTitle", screens[3]);
+		Assert.DoesNotContain("gui ", screens[4]);
+	}
+
+	[Fact]
+	public void Job15_PrizeRoom_OnceAllAreCollectedAndBackToTheCollection()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press False", Game.Back,
+			"press Collection", "frames 15", "press PrizeRoom", "frames 5", "show", "frames 70", "show",
+			"press Back", "frames 20", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("scene PrizeRoom", screens[0]);
+		Assert.Contains("texture Complete", screens[0]);
+		Assert.Contains("gui button Back", screens[1]);
+		Assert.Contains("scene GameMain", screens[2]);
+		Assert.Contains("gui texture CollectionTitle", screens[2]);
+		Assert.Equal("1", Game.Saved(save, "IsComplete"));
+	}
+
+	[Fact]
+	public void Job16_Settings_KeptAndTheMutesSilenceTheSounds()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, "press Setting", "frames 15",
+			"press GUI_SET_009_m00", "frames 2", "press GUI_SET_008_m00 #2", "frames 2", "press GUI_SET_008_m00 #2", "frames 2", Game.Back,
+			"show", Game.Charge, "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.DoesNotContain("bgm", screens[0]);
+		Assert.DoesNotContain("se ", screens[1]);
+		Assert.Equal("1", Game.Saved(save, "PlayingSleeping"));
+		Assert.Equal("1", Game.Saved(save, "BGMMute"));
+		Assert.Equal("1", Game.Saved(save, "SEMute"));
+		Assert.DoesNotContain("bgm", Game.Screens(Game.Run(save, "frames 5", "show", "quit"))[0]);
+	}
+
+	[Fact]
+	public void Job17_Help_PagesScrollAndReadingItAllowsTheZoomSliders()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, "press Help", "frames 15", "show", "drag 240 200 240 600", "frames 5", "show", Game.Back,
+			"press Bullet", "frames 30", "drag 240 200 240 600", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("gui texture help0 (0,100 480x400)", screens[0]);
+		Assert.Contains("gui texture help5", screens[0]);
+		Assert.DoesNotContain("gui texture help0 (0,100 480x400)", screens[1]);
+		Assert.DoesNotContain("hand 0.00", screens[2]);
+		Assert.Equal("1", Game.Saved(save, "IsHelpRead"));
+	}
+
+	[Fact]
+	public void Job18_DebugMenu_EditsValuesClearsSnapRanksAndResetsTheGame()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press PlayCoin", "type 9", "press Level", "type 3",
+			"drag 240 200 240 700", "frames 5", "press SnapShoot cleard", Game.Back, "show", "quit");
+		string screen = Game.Screens(output)[0];
+		Assert.Contains("text Count: 9", screen);
+		Assert.Contains("text Level: Lv3", screen);
+		Assert.Equal("1", Game.Saved(save, "SNAP_SHOOTING_008_CLEAR"));
+		output = Game.Run(save, "frames 5", Game.DebugMenu, "drag 240 200 240 700", "frames 5", "press Reset Game", "frames 5");
+		Assert.EndsWith("quit\n", output);
+		Assert.Null(Game.Saved(save, "CoinCount"));
+	}
+
+	[Fact]
+	public void Job19_PlayGuide_ForAFirstStart()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, "frames 5", "show", "press Tutorial1", "frames 5", "show", Game.Charge, Game.Shot, "frames 40", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("texture Tutorial1", screens[0]);
+		Assert.DoesNotContain("texture ChargeBullets", screens[0]);
+		Assert.Contains("texture SnapShooting dim", screens[0]);
+		Assert.Contains("texture ChargeBullets", screens[1]);
+		Assert.DoesNotContain("Tutorial1", screens[2]);
+		Assert.Contains("texture SnapShooting\n", screens[2]);
+	}
+
+	[Fact]
+	public void Job20_Aim_TiltTurnsTheAimAndTheReversalTurnsItBack()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, "tilt 0.5 0", "press Bullet", "frames 60", "show", "touch 240 400", "frames 40",
+			"press Setting", "frames 15", "press GUI_SET_009_m00 #2", "frames 2", Game.Back, "press Bullet", "frames 60", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("view aim yaw 15.0", screens[0]);
+		Assert.Contains("view aim yaw -15.0", screens[1]);
+		Assert.Equal("1", Game.Saved(save, "HorizonRevers"));
+	}
+
+	[Fact]
+	public void Job21_Repair_TheBearPutsBlownSceneryBack()
+	{
+		string save = Game.NewSave();
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot,
+			Game.DebugMenu, "press Shop Special Count", "type 1", Game.Back,
+			"press ShopSpecial", "frames 30", "touch 240 400", "frames 2", "hit Prize_002_000(Clone)", "frames 3", "show", "frames 35", "show", "frames 100", "show", "quit");
+		string[] screens = Game.Screens(output);
+		Assert.Contains("view Bear Bear_Repair", screens[0]);
+		Assert.Contains("view Scenery_1 taken away", screens[0]);
+		Assert.Contains("view Scenery_3 standing", screens[1]);
+		Assert.Contains("view Scenery_1 taken away", screens[1]);
+		Assert.Contains("view Scenery_1 standing", screens[2]);
+		Assert.Contains("view Bear Bear_Wait", screens[2]);
 	}
 }

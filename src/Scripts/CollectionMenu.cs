@@ -61,7 +61,7 @@ public class CollectionMenu : Menu
             mPrizeUIs[i] = ui;
         }
         mGroupRect.height = height * ((ids.Length + columns - 1) / columns);
-        Scroll.reset((mGroupRect.height - 800) + mScrollMax);
+        Scroll.reset(Mathf.Max(mGroupRect.height + mScrollMax - 800, 0));
     }
 
     private void OnRenderGUI()
