@@ -264,6 +264,7 @@ public static class Program
 			}
 			if (go.name == "Locator" && go.transform.childCount > 0) Console.WriteLine(string.Format("view prize {0} turned {1:0.0}, zoom {2:0.00}", go.transform.GetChild(0).name, go.transform.localRotation.eulerAngles.y, go.transform.localPosition.z));
 			if (go.GetComponent<Player>() != null) Console.WriteLine("view player " + go.GetComponent<Player>().GetState());
+			if (go.GetComponent<Bullet_Laser>() != null) Console.WriteLine("view laser " + go.name);
 			if (go.GetComponent<ShootTarget>() != null) Console.WriteLine("view target " + go.name);
 			if (go.GetComponent<Gun>() != null && go.transform.parent != null && go.transform.parent.name == "HandAnimation") Console.WriteLine("view gun " + go.name);
 		}

@@ -72,17 +72,19 @@ public class BranchTests
 	}
 
 	[Fact]
-	public void Repair_SnapShootingIsRefusedUntilTheSceneryStandsAgain()
+	public void Repair_ChargingAndSnapShootingWaitUntilTheSceneryStandsAgain()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "frames 40",
-			Game.DebugMenu, "press Shop Special Count", "type 1", Game.Back,
+			Game.DebugMenu, "press Shop Special Count", "type 1", "press BulletCount", "type 0", Game.Back,
 			"press ShopSpecial", "frames 30", "touch 240 400", "frames 2", "hit Prize_002_000(Clone)", "frames 40",
 			"press SnapShooting", "frames 15", "show", "frames 100", "press SnapShooting", "frames 15", "show", "quit");
 		string[] screens = Game.Screens(output);
 		Assert.Contains("view Bear Bear_Repair", screens[0]);
+		Assert.Contains("texture ChargeBullets dim", screens[0]);
 		Assert.DoesNotContain("hayauchi", screens[0]);
 		Assert.Contains("gui button hayauchi_bg_on", screens[1]);
+		Assert.Contains("texture ChargeBullets\n", screens[1]);
 	}
 
 	[Fact]

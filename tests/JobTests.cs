@@ -106,14 +106,17 @@ public class JobTests
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot,
 			Game.DebugMenu, "press Laser", "press Shop Special Count", "type 1", Game.Back,
-			"press Special", "frames 30", "touch 240 400", "frames 60", "show", "frames 60", "show",
+			"press Special", "frames 30", "touch 240 400", "frames 60", "show", "frames 35", "show", "frames 30", "show",
 			"press ShopSpecial", "frames 30", "show", "touch 240 400", "frames 2", "hit Prize_002_000(Clone)", "show", "quit");
 		string[] screens = Game.Screens(output);
 		Assert.Contains("view gun LaserGun(Clone)", screens[0]);
 		Assert.Contains("view player AFTER_THE_FIRE", screens[0]);
-		Assert.Contains("view gun Gun_0(Clone)", screens[1]);
-		Assert.Contains("view gun BazookaGun(Clone)", screens[2]);
-		Assert.DoesNotContain("view Scenery_1 standing", screens[3]);
+		Assert.Contains("view laser Laser(Clone)", screens[0]);
+		Assert.Contains("view gun LaserGun(Clone)", screens[1]);
+		Assert.DoesNotContain("view laser", screens[1]);
+		Assert.Contains("view gun Gun_0(Clone)", screens[2]);
+		Assert.Contains("view gun BazookaGun(Clone)", screens[3]);
+		Assert.DoesNotContain("view Scenery_1 standing", screens[4]);
 		Assert.Equal("0", Game.Saved(save, "ShopSpecial"));
 		Assert.Equal("0", Game.Saved(save, "SpecialBullet"));
 	}
@@ -282,12 +285,13 @@ public class JobTests
 	public void Job19_PlayGuide_ForAFirstStart()
 	{
 		string save = Game.NewSave();
-		string output = Game.Run(save, "frames 5", "show", "press Tutorial1", "frames 5", "show", Game.Charge, Game.Shot, "frames 40", "show", "quit");
+		string output = Game.Run(save, "frames 5", "show", "press SnapShooting", "press Tutorial1", "frames 5", "show", Game.Charge, Game.Shot, "frames 40", "show", "quit");
 		string[] screens = Game.Screens(output);
 		Assert.Contains("texture Tutorial1", screens[0]);
 		Assert.DoesNotContain("texture ChargeBullets", screens[0]);
 		Assert.Contains("texture SnapShooting dim", screens[0]);
 		Assert.Contains("texture ChargeBullets", screens[1]);
+		Assert.DoesNotContain("gui ", screens[1]);
 		Assert.DoesNotContain("Tutorial1", screens[2]);
 		Assert.Contains("texture SnapShooting\n", screens[2]);
 	}
