@@ -20,15 +20,8 @@ public class Prefabs
 		return go;
 	}
 
-	static GUITexture Texture(GameObject go, string texture)
-	{
-		go.transform.localPosition = new Vector3(0.5f, 0.5f, 0);
-		go.transform.localScale = Vector3.zero;
-		GUITexture t = go.AddComponent<GUITexture>();
-		t.texture = Scenes.Tex(texture, 200, 80);
-		t.pixelInset = new Rect(-100, -40, 200, 80);
-		return t;
-	}
+	// a 200 x 80 GUITexture in the middle of the screen
+	static GUITexture Texture(GameObject go, string texture) { return Scenes.Texture(go, texture, 240, 400, 200, 80); }
 
 	static Transform Bullet(string name, Transform explosion)
 	{

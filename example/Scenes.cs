@@ -53,10 +53,16 @@ public static class Scenes
 	// a HUD texture centred at (x, y) pixels from the bottom left
 	static GUITexture Hud(string name, GameObject parent, float x, float y, int w, int h, string texture = null)
 	{
-		GameObject go = Obj(name, parent, null, x / 480.0f, y / 800.0f, 0);
+		return Texture(Obj(name, parent), texture ?? name, x, y, w, h);
+	}
+
+	// a GUITexture on GO centred at (x, y) pixels from the bottom left
+	public static GUITexture Texture(GameObject go, string texture, float x, float y, int w, int h)
+	{
+		go.transform.localPosition = new Vector3(x / 480.0f, y / 800.0f, 0);
 		go.transform.localScale = Vector3.zero;
 		GUITexture t = go.AddComponent<GUITexture>();
-		t.texture = Tex(texture ?? name, w, h);
+		t.texture = Tex(texture, w, h);
 		t.pixelInset = new Rect(-w / 2, -h / 2, w, h);
 		return t;
 	}

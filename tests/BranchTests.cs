@@ -4,13 +4,11 @@ using Xunit;
 // The branches and error paths of the jobs, through the example.
 public class BranchTests
 {
-	static readonly string[] SnapRankZero = { "press SnapShooting", "frames 15", "press hayauchi_bg_on", "frames 2" };
-
 	[Fact]
 	public void Bear_NoCoinKeepsChargeBulletsDisabledAndItsPressDoesNothing()
 	{
 		string save = Game.NewSave();
-		Game.Save(save, "i\tisReadGuide\t1", "i\tCoinCount\t0", "s\tCoinHealTime\t" + System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		Game.SaveNoCoin(save, System.DateTime.Now);
 		string output = Game.Run(save, "frames 5", "press ChargeBullets", "frames 20", "show", "quit");
 		string screen = Game.Screens(output)[0];
 		Assert.Contains("texture ChargeBullets dim", screen);
@@ -41,8 +39,8 @@ public class BranchTests
 	public void SnapShooting_NoCoinShowsTheNoCoinDialog()
 	{
 		string save = Game.NewSave();
-		Game.Save(save, "i\tisReadGuide\t1", "i\tCoinCount\t0", "s\tCoinHealTime\t" + System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		string output = Game.Run(save, "frames 5", SnapRankZero, "show", "touch 240 400", "frames 1", "show", "quit");
+		Game.SaveNoCoin(save, System.DateTime.Now);
+		string output = Game.Run(save, "frames 5", Game.SnapRankZero, "show", "touch 240 400", "frames 1", "show", "quit");
 		string[] screens = Game.Screens(output);
 		Assert.Contains("gui texture dialog2", screens[0]);
 		Assert.DoesNotContain("dialog_y", screens[0]);
@@ -53,7 +51,7 @@ public class BranchTests
 	public void SnapShooting_StopAndTimeOutFailWithoutARecord()
 	{
 		string save = Game.NewSave();
-		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "frames 40", SnapRankZero, "press dialog_y", "frames 160",
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "frames 40", Game.SnapRankZero, "press dialog_y", "frames 160",
 			"press SnapShooting", "frames 5", "show", "frames 200", "show", "quit");
 		string[] screens = Game.Screens(output);
 		Assert.DoesNotContain("bgm", screens[0]);
@@ -63,7 +61,7 @@ public class BranchTests
 		Assert.NotEqual("1", Game.Saved(save, "SNAP_SHOOTING_000_CLEAR"));
 		Assert.Equal("3", Game.Saved(save, "CoinCount"));
 
-		output = Game.Run(save, "frames 5", SnapRankZero, "press dialog_y", "frames 2000", "show", "frames 300", "show", "quit");
+		output = Game.Run(save, "frames 5", Game.SnapRankZero, "press dialog_y", "frames 2000", "show", "frames 300", "show", "quit");
 		screens = Game.Screens(output);
 		Assert.Contains("texture QuestFailed(Clone) (Failed)", screens[0]);
 		Assert.Contains("bgm Normal", screens[1]);

@@ -12,6 +12,7 @@ public static class Game
 	public static readonly string[] Shot = { "press Bullet", "frames 30", "touch 240 400", "frames 40" };
 	public static readonly string[] DebugMenu = { "key Escape", "frames 15" };
 	public static readonly string[] Back = { "press Back", "frames 15" };
+	public static readonly string[] SnapRankZero = { "press SnapShooting", "frames 15", "press hayauchi_bg_on", "frames 2" };
 
 	public static string NewSave()
 	{
@@ -60,6 +61,12 @@ public static class Game
 	public static void Save(string save, params string[] lines)
 	{
 		File.WriteAllLines(Path.Combine(save, "PlayerPrefs.txt"), lines);
+	}
+
+	// a saved game past the play guide with no coin, healing since HEALTIME
+	public static void SaveNoCoin(string save, DateTime healTime)
+	{
+		Save(save, "i\tisReadGuide\t1", "i\tCoinCount\t0", "s\tCoinHealTime\t" + healTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	// the screens printed by "show", in order

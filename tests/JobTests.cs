@@ -38,8 +38,7 @@ public class JobTests
 	public void Job03_PlayCoinsHeal_OneCoinAfterTenMinutesAndTheSecondsShown()
 	{
 		string save = Game.NewSave();
-		string past = DateTime.Now.AddSeconds(-700).ToString(CultureInfo.InvariantCulture);
-		Game.Save(save, "i\tisReadGuide\t1", "i\tCoinCount\t0", "s\tCoinHealTime\t" + past);
+		Game.SaveNoCoin(save, DateTime.Now.AddSeconds(-700));
 		string screen = Game.Screens(Game.Run(save, "frames 5", "show", "quit"))[0];
 		Assert.Contains("text Count: 1", screen);
 		Assert.Matches("text Seconds: (59[0-9]|600)", screen);
@@ -155,13 +154,11 @@ public class JobTests
 		Assert.NotEqual("0", Game.Saved(save, "SpecialBullet"));
 	}
 
-	static readonly string[] SnapRankZero = { "press SnapShooting", "frames 15", "press hayauchi_bg_on", "frames 2", "press dialog_y", "frames 160" };
-
 	[Fact]
 	public void Job11_SnapShooting_ClearedRoundRecordsTimeStarsAndCoins()
 	{
 		string save = Game.NewSave();
-		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "frames 40", SnapRankZero, "show",
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "frames 40", Game.SnapRankZero, "press dialog_y", "frames 160", "show",
 			"drop 1", "frames 3", "drop 4", "frames 3", "show", "frames 400", "show", "quit");
 		string[] screens = Game.Screens(output);
 		Assert.Contains("view shelf 1: Prize_001_000(Clone)", screens[0]);

@@ -163,20 +163,20 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject go in Engine.Live()) if (go.mActive && go.name == name) return go;
+			foreach (GameObject go in Engine.sObjects) if (go.mActive && go.name == name) return go;
 			return null;
 		}
 
 		public static GameObject FindWithTag(string tag)
 		{
-			foreach (GameObject go in Engine.Live()) if (go.mActive && go.tag == tag) return go;
+			foreach (GameObject go in Engine.sObjects) if (go.mActive && go.tag == tag) return go;
 			return null;
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Engine.Live()) if (go.mActive && go.tag == tag) list.Add(go);
+			foreach (GameObject go in Engine.sObjects) if (go.mActive && go.tag == tag) list.Add(go);
 			return list.ToArray();
 		}
 	}
