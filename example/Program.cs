@@ -111,6 +111,12 @@ public static class Program
 			case "show":
 				Show();
 				break;
+			case "pause":
+				Engine.Pause(true);
+				Frames(1);
+				Engine.Pause(false);
+				Console.WriteLine("paused and resumed");
+				break;
 			case "quit":
 				Application.Quit();
 				break;
@@ -120,18 +126,28 @@ public static class Program
 		}
 	}
 
+	// a finger's drag runs at the real frame rate: scripts that measure the clock follow it
 	static void Drag(float x1, float y1, float x2, float y2)
 	{
 		const int steps = 6;
 		Input.SetTouches(MakeTouch(TouchPhase.Began, x1, y1));
-		Frames(1);
+		RealFrame();
 		for (int i = 1; i <= steps; i++)
 		{
 			float dx = (x2 - x1) / steps, dy = (y2 - y1) / steps;
 			Input.SetTouches(MakeTouch(TouchPhase.Moved, x1 + dx * i, y1 + dy * i, dx, dy));
-			Frames(1);
+			RealFrame();
 		}
+		// the finger comes to rest before it lifts
+		Input.SetTouches(MakeTouch(TouchPhase.Moved, x2, y2));
+		RealFrame();
 		Input.SetTouches(MakeTouch(TouchPhase.Ended, x2, y2));
+		RealFrame();
+	}
+
+	static void RealFrame()
+	{
+		Thread.Sleep((int)(Engine.FrameSeconds * 1000));
 		Frames(1);
 	}
 
@@ -149,22 +165,23 @@ public static class Program
 	}
 
 	// a tap on the named on-screen button: a HUD texture, or what the last OnGUI drew by that name
+	// (what OnGUI drew lies over the HUD textures)
 	static void Press(string name, int nth)
 	{
-		foreach (GameObject go in Engine.Live())
-		{
-			GUITexture t = go.GetComponent<GUITexture>();
-			if (go.name != name || t == null || !go.active || !t.enabled) continue;
-			Rect r = t.GetScreenRect();
-			Tap(r.x + r.width / 2, r.y + r.height / 2);
-			Console.WriteLine("pressed " + name);
-			return;
-		}
 		List<GUI.Item> drawn = GUI.LastDrawn;
 		// a text field is also named by the label drawn just before it
 		GUI.Item item = drawn.Where((i, n) => (i.Kind == "button" || i.Kind == "field") && (i.Name == name || i.Kind == "field" && n > 0 && drawn[n - 1].Kind == "label" && drawn[n - 1].Name == name)).Skip(nth - 1).FirstOrDefault();
 		if (item == null)
 		{
+			foreach (GameObject go in Engine.Live())
+			{
+				GUITexture t = go.GetComponent<GUITexture>();
+				if (go.name != name || t == null || !go.active || !t.enabled) continue;
+				Rect r = t.GetScreenRect();
+				Tap(r.x + r.width / 2, r.y + r.height / 2);
+				Console.WriteLine("pressed " + name);
+				return;
+			}
 			Console.WriteLine("no button " + name);
 			return;
 		}
@@ -235,18 +252,18 @@ public static class Program
 			GUIText text = go.GetComponent<GUIText>();
 			if (text != null && text.enabled && text.text.Length > 0) Console.WriteLine("text " + go.name + ": " + text.text);
 			GUITexture tex = go.GetComponent<GUITexture>();
-			if (tex != null && tex.enabled && tex.texture != null) Console.WriteLine("texture " + go.name + (tex.texture.name != go.name ? " (" + tex.texture.name + ")" : "") + (tex.color.a < 0.5f ? " dim" : ""));
+			if (tex != null && tex.enabled && tex.texture != null) Console.WriteLine("texture " + go.name + (tex.texture.name != go.name ? " (" + tex.texture.name + ")" : "") + (tex.color.a < 0.5f ? " dim" : "") + (go.name.EndsWith("Gauge") ? string.Format(" {0:0}x{1:0}", tex.GetScreenRect().width, tex.GetScreenRect().height) : ""));
 		}
 		foreach (GUI.Item item in GUI.LastDrawn) Console.WriteLine("gui " + item.Kind + " " + item.Name + " " + item.Rect);
-		foreach (AudioSource s in Engine.Live().Where(o => o.active && o.transform.parent != null && o.transform.parent.name == "Sounds").Select(o => o.GetComponent<AudioSource>()))
+		foreach (AudioSource s in Engine.Live().Where(o => o.active).Select(o => o.GetComponent<AudioSource>()))
 		{
 			if (s != null && s.isPlaying) Console.WriteLine((s.tag == "BGM" ? "bgm " : "se ") + s.name);
 		}
-		// the 3D view
+		// the 3D view; the aim is the tilt's turn and the sway together
 		GameObject spine = GameObject.Find("Spine");
 		if (spine != null)
 		{
-			Vector3 aim = spine.transform.localRotation.eulerAngles;
+			Vector3 aim = spine.transform.rotation.eulerAngles;
 			Console.WriteLine(string.Format("view aim yaw {0:0.0} pitch {1:0.0}, hand {2:0.00}, eye {3:0.00}", aim.y, -aim.x, GameObject.Find("Hand").transform.localPosition.z, GameObject.Find("Eye").transform.localPosition.z));
 		}
 		foreach (GameObject go in Engine.Live().Where(o => o.active))

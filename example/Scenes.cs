@@ -67,6 +67,14 @@ public static class Scenes
 		return t;
 	}
 
+	// a gauge's width is its scale, which the game shortens with the rate
+	static void Gauge(string name, GameObject parent, float x, float y, int w, int h)
+	{
+		GUITexture t = Hud(name, parent, x, y, w, h);
+		t.transform.localScale = new Vector3(w / 480.0f, 0, 0);
+		t.pixelInset = new Rect(0, -h / 2, 0, h);
+	}
+
 	static GUIText Text(string name, GameObject parent, float x, float y)
 	{
 		GameObject go = Obj(name, parent, null, x / 480.0f, y / 800.0f, 0);
@@ -84,7 +92,7 @@ public static class Scenes
 	public static GameObject Effect(string name, float seconds, GameObject parent = null)
 	{
 		GameObject go = Obj(name, parent);
-		Audio(go, name, seconds, true);
+		Audio(go, name, seconds);
 		go.AddComponent<SoundEndDestroy>();
 		return go;
 	}
@@ -145,6 +153,18 @@ public static class Scenes
 		GameManager gm = Obj("GameManager", null, "GameManager").AddComponent<GameManager>();
 		gm.SaveSeconds = 10.0f;
 
+		// sounds (before GameMain, which plays them from its Start)
+		GameObject sounds = Obj("Sounds", null, "Sounds");
+		Sounds soundsComponent = sounds.AddComponent<Sounds>();
+		soundsComponent.SoundEffects = new AudioClip[10];
+		for (int i = 0; i < 10; i++) soundsComponent.SoundEffects[i] = new AudioClip("SE" + i, 0.3f);
+		foreach (string bgm in new string[] { "Normal", "Boss" })
+		{
+			GameObject source = Obj(bgm, sounds, "BGM");
+			Audio(source, bgm, 60.0f).loop = true;
+		}
+		for (int i = 0; i < 4; i++) Obj("SE" + i, sounds).AddComponent<AudioSource>();
+
 		GameObject main = Obj("GameMain", null, "GameMain");
 		Prizes prizes = Obj("Prizes", main).AddComponent<Prizes>();
 		prizes.DropEffect = p.DropEffect;
@@ -189,9 +209,9 @@ public static class Scenes
 		Text("GamePoint", gui, 240, 720);
 		Text("Level", gui, 40, 680);
 		Text("Exp", gui, 120, 680);
-		Hud("ExpGauge", gui, 120, 660, 160, 8);
+		Gauge("ExpGauge", gui, 120, 660, 160, 8);
 		Text("CollectionRate", gui, 360, 680);
-		Hud("CollectionGauge", gui, 360, 660, 160, 8);
+		Gauge("CollectionGauge", gui, 360, 660, 160, 8);
 		Hud("Complete", gui, 240, 400, 300, 100);
 		Hud("CameraFrame_Up", gui, 80, 300, 120, 120).gameObject.tag = "CameraFrame";
 		Hud("CameraFrame_Right", gui, 400, 300, 120, 120).gameObject.tag = "CameraFrame";
@@ -210,9 +230,10 @@ public static class Scenes
 		GameObject player = Obj("Player", main, "Player");
 		Anim(player, "WaitToShoot", 0.5f, "WaitToShoot_Unlimited", 0.5f);
 		player.AddComponent<Player>();
-		GameObject spine = Obj("Spine", player);
-		spine.AddComponent<Swing>().MaxAmplitude = new Vector2(2, 2);
-		spine.AddComponent<AcceleratorRotation>().Enable = false;
+		GameObject aim = Obj("Aim", player);
+		aim.AddComponent<AcceleratorRotation>().Enable = false;
+		GameObject spine = Obj("Spine", aim);
+		spine.AddComponent<Swing>().MaxAmplitude = new Vector2(6, 6);
 		GameObject hand = Obj("Hand", spine);
 		ObjectSlider handSlider = hand.AddComponent<ObjectSlider>();
 		handSlider.Enable = false;
@@ -284,7 +305,8 @@ public static class Scenes
 		for (int i = 0; i < 9; i++)
 		{
 			quest.Quests[i] = new Quest {
-				Type = Quest.EType.FIRE_COUNT, Coin = 3 + i, Time = 30.0f + 5 * i,
+				// quests 3, 5 and 7 come by chance on a won prize
+				Type = i % 2 == 1 && i >= 3 ? Quest.EType.GET_PRIZE_RATE : Quest.EType.FIRE_COUNT, TypeParam = 3, Coin = 3 + i, Time = 30.0f + 5 * i,
 				QuestSets = new QuestSet[] {
 					new QuestSet { MoveType = Boss.MoveType.STOP, MoveSpeed = 0, TargetCount = 2 },
 					new QuestSet { MoveType = i % 2 == 0 ? Boss.MoveType.SIDE : Boss.MoveType.UP_DOWN, MoveSpeed = 1 + i * 0.2f, TargetCount = 1 + i / 3 },
@@ -340,18 +362,6 @@ public static class Scenes
 		Anim(guide, "PlayGuide_Tutorial", 1.0f, "PlayGuide_Coin", 1.0f, "PlayGuide_Waiting", 1.0f, "PlayGuide_Shooting", 1.0f, "PlayGuide_PostBullet", 1.0f, "PlayGuide_Stop", 1.0f);
 		guide.AddComponent<PlayGuide>();
 		HudButton("Tutorial1", guide, 240, 400, 300, 200);
-
-		// sounds
-		GameObject sounds = Obj("Sounds", null, "Sounds");
-		Sounds soundsComponent = sounds.AddComponent<Sounds>();
-		soundsComponent.SoundEffects = new AudioClip[10];
-		for (int i = 0; i < 10; i++) soundsComponent.SoundEffects[i] = new AudioClip("SE" + i, 0.3f);
-		foreach (string bgm in new string[] { "Normal", "Boss" })
-		{
-			GameObject source = Obj(bgm, sounds, "BGM");
-			Audio(source, bgm, 60.0f).loop = true;
-		}
-		for (int i = 0; i < 4; i++) Obj("SE" + i, sounds).AddComponent<AudioSource>();
 
 		Audio(Obj("ShopReceiver", null), "Coin", 0.2f).gameObject.AddComponent<ShopReceiver>();
 	}

@@ -21,16 +21,18 @@ public static class Game
 		return dir;
 	}
 
-	// commands are strings or arrays of them
+	// commands are strings or arrays of them; "--seed N" goes on the command line
 	public static string Run(string save, params object[] commands)
 	{
 		List<string> lines = new List<string>();
+		string args = "";
 		foreach (object c in commands)
 		{
 			if (c is string[] list) lines.AddRange(list);
+			else if (((string)c).StartsWith("--")) args += " " + c;
 			else lines.Add((string)c);
 		}
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Example.dll") + "\" --save \"" + save + "\"")
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Example.dll") + "\" --save \"" + save + "\"" + args)
 		{
 			RedirectStandardInput = true,
 			RedirectStandardOutput = true,

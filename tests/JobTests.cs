@@ -8,8 +8,9 @@ public class JobTests
 	[Fact]
 	public void Job01_Start_LoadsGameMainAndShowsTheHud()
 	{
-		string output = Game.Run(Game.NewSave(), "frames 5", "show", "quit");
-		string screen = Game.Screens(output)[0];
+		string output = Game.Run(Game.NewSave(), "frames 1", "show", "frames 4", "show", "quit");
+		Assert.Contains("scene Splash", Game.Screens(output)[0]);
+		string screen = Game.Screens(output)[1];
 		Assert.Contains("scene GameMain", screen);
 		Assert.Contains("text GamePoint: 0", screen);
 		Assert.Contains("text Level: Lv1", screen);
@@ -27,11 +28,14 @@ public class JobTests
 		// no quit: only the autosave keeps the charge
 		Game.Run(save, Game.FirstStart, Game.Charge, "frames 330");
 		Assert.Equal("30", Game.Saved(save, "BulletCount"));
+		// a shot since the autosave is kept by going to the background alone
+		Game.Run(save, "frames 5", Game.Shot, "pause");
+		Assert.Equal("29", Game.Saved(save, "BulletCount"));
 		string output = Game.Run(save, "frames 5", "show", "quit");
 		string screen = Game.Screens(output)[0];
 		Assert.Contains("text Count: 4", screen);
 		Assert.DoesNotContain("Tutorial1", screen);
-		Assert.Equal("30", Game.Saved(save, "BulletCount"));
+		Assert.Equal("29", Game.Saved(save, "BulletCount"));
 	}
 
 	[Fact]
@@ -73,14 +77,25 @@ public class JobTests
 	public void Job06_WinAPrize_PointsExpBulletsAndItsCount()
 	{
 		string save = Game.NewSave();
-		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "drop 2", "frames 5", "show", "frames 100", "show", "quit");
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "show", "drop 2", "frames 5", "show", "frames 100", "show", "quit");
 		string[] screens = Game.Screens(output);
-		Assert.Contains("texture Prize (Prize_001)", screens[0]);
-		Assert.Contains("text GamePoint: 100", screens[1]);
-		Assert.Contains("text Exp: 5/10", screens[1]);
-		Assert.DoesNotContain("view shelf 2:", screens[1]);
+		Assert.Contains("texture ExpGauge 0x8", screens[0]);
+		Assert.Contains("texture Prize (Prize_001)", screens[1]);
+		Assert.Contains("text GamePoint: 100", screens[2]);
+		Assert.Contains("text Exp: 5/10", screens[2]);
+		Assert.Contains("texture ExpGauge 80x8", screens[2]);
 		Assert.Equal("1", Game.Saved(save, "Prize_001_Count"));
 		Assert.Equal("34", Game.Saved(save, "BulletCount"));
+
+		// the bear refills the emptied shelves: more than five prizes, and shooting goes on
+		output = Game.Run(save, "frames 5", "show", "drop 1", "drop 2", "drop 3", "drop 4", "drop 5", "drop 6", "frames 100", "show", "press Bullet", "frames 30", "show", "quit");
+		screens = Game.Screens(output);
+		Assert.Contains("texture CollectionGauge 1x8", screens[0]);
+		Assert.Equal(6, output.Split("dropped ").Length - 1);
+		for (int i = 1; i <= 6; i++) Assert.Contains("view shelf " + i + ":", screens[1]);
+		Assert.Contains("view player SHOOTING", screens[2]);
+		Assert.Contains("bgm Normal", screens[2]);
+		Assert.Contains("texture CollectionGauge 4x8", screens[2]);
 	}
 
 	[Fact]
@@ -152,6 +167,11 @@ public class JobTests
 		Assert.Contains("bgm Normal", screens[3]);
 		Assert.Contains("view Bear Bear_Wait", screens[3]);
 		Assert.NotEqual("0", Game.Saved(save, "SpecialBullet"));
+
+		// a won prize draws quest 7 (65 s) at its chance, with this seed
+		output = Game.Run(Game.NewSave(), "--seed 7", Game.FirstStart, Game.Charge, Game.Shot, "drop 2", "frames 200", "show", "quit");
+		Assert.Contains("bgm Boss", output);
+		Assert.Contains("gui label 1:04", output);
 	}
 
 	[Fact]
@@ -223,13 +243,15 @@ public class JobTests
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press False", Game.Back,
 			"press Collection", "frames 15", "press PrizeRoom", "frames 5", "show", "frames 70", "show",
-			"press Back", "frames 20", "show", "quit");
+			"press Back", "frames 2", "show", "quit");
 		string[] screens = Game.Screens(output);
+		Assert.DoesNotContain("error", output);
 		Assert.Contains("scene PrizeRoom", screens[0]);
 		Assert.Contains("texture Complete", screens[0]);
 		Assert.Contains("gui button Back", screens[1]);
 		Assert.Contains("scene GameMain", screens[2]);
 		Assert.Contains("gui texture CollectionTitle", screens[2]);
+		Assert.Contains("se SE", screens[2]);
 		Assert.Equal("1", Game.Saved(save, "IsComplete"));
 	}
 
@@ -239,7 +261,7 @@ public class JobTests
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, "press Setting", "frames 15",
 			"press GUI_SET_009_m00", "frames 2", "press GUI_SET_008_m00 #2", "frames 2", "press GUI_SET_008_m00 #2", "frames 2", Game.Back,
-			"show", Game.Charge, "show", "quit");
+			"show", Game.Charge, "press Bullet", "frames 30", "touch 240 400", "show", "quit");
 		string[] screens = Game.Screens(output);
 		Assert.DoesNotContain("bgm", screens[0]);
 		Assert.DoesNotContain("se ", screens[1]);
@@ -258,7 +280,8 @@ public class JobTests
 		string[] screens = Game.Screens(output);
 		Assert.Contains("gui texture help0 (0,100 480x400)", screens[0]);
 		Assert.Contains("gui texture help5", screens[0]);
-		Assert.DoesNotContain("gui texture help0 (0,100 480x400)", screens[1]);
+		// the pages follow the finger: 400 px up
+		Assert.InRange(int.Parse(screens[1].Split("gui texture help0 (0,")[1].Split(' ')[0]), -320, -280);
 		Assert.DoesNotContain("hand 0.00", screens[2]);
 		Assert.Equal("1", Game.Saved(save, "IsHelpRead"));
 	}
@@ -267,12 +290,13 @@ public class JobTests
 	public void Job18_DebugMenu_EditsValuesClearsSnapRanksAndResetsTheGame()
 	{
 		string save = Game.NewSave();
-		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press PlayCoin", "type 9", "press Level", "type 3",
+		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press PlayCoin", "type 9", "press Level", "type 3", "press Upgrade",
 			"drag 240 200 240 700", "frames 5", "press SnapShoot cleard", Game.Back, "show", "quit");
 		string screen = Game.Screens(output)[0];
 		Assert.Contains("text Count: 9", screen);
 		Assert.Contains("text Level: Lv3", screen);
 		Assert.Equal("1", Game.Saved(save, "SNAP_SHOOTING_008_CLEAR"));
+		Assert.Equal("1", Game.Saved(save, "GunIndex"));
 		output = Game.Run(save, "frames 5", Game.DebugMenu, "drag 240 200 240 700", "frames 5", "press Reset Game", "frames 5");
 		Assert.EndsWith("quit\n", output);
 		Assert.Null(Game.Saved(save, "CoinCount"));
@@ -297,11 +321,14 @@ public class JobTests
 	public void Job20_Aim_TiltTurnsTheAimAndTheReversalTurnsItBack()
 	{
 		string save = Game.NewSave();
-		string output = Game.Run(save, Game.FirstStart, Game.Charge, "tilt 0.5 0", "press Bullet", "frames 60", "show", "touch 240 400", "frames 40",
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, "tilt 0.5 0", "press Bullet", "frames 60", "show", "frames 3", "show", "touch 240 400", "frames 40",
 			"press Setting", "frames 15", "press GUI_SET_009_m00 #2", "frames 2", Game.Back, "press Bullet", "frames 60", "show", "quit");
 		string[] screens = Game.Screens(output);
-		Assert.Contains("view aim yaw 15.0", screens[0]);
-		Assert.Contains("view aim yaw -15.0", screens[1]);
+		// the tilt's 15 degrees, and the sway while shooting
+		float Yaw(string screen) { return float.Parse(screen.Split("view aim yaw ")[1].Split(' ')[0], CultureInfo.InvariantCulture); }
+		Assert.InRange(Yaw(screens[0]), 14.0f, 16.0f);
+		Assert.NotEqual(screens[0].Split("view aim")[1].Split('\n')[0], screens[1].Split("view aim")[1].Split('\n')[0]);
+		Assert.InRange(Yaw(screens[2]), -16.0f, -14.0f);
 		Assert.Equal("1", Game.Saved(save, "HorizonRevers"));
 	}
 

@@ -200,6 +200,30 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void QuestManager_FiftyShotsLessThePrizesWonOrAPrizesDrawBringTheBoss()
+	{
+		Make<PlayerLevel>(p => p.ExpTable = new int[100]);
+		PlayerLevel.Initialize(1, 0);
+		QuestManager quest = (QuestManager)RuntimeHelpers.GetUninitializedObject(typeof(QuestManager));
+		FieldInfo index = typeof(QuestManager).GetField("mQuestIndex", BindingFlags.Instance | BindingFlags.NonPublic);
+		index.SetValue(quest, -1);
+		quest.Quests = new Quest[4];
+		for (int i = 0; i < 3; i++) quest.Quests[i] = new Quest { Type = Quest.EType.FIRE_COUNT };
+		quest.Quests[3] = new Quest { Type = Quest.EType.GET_PRIZE_RATE, TypeParam = 0 };
+		CallPrivate(quest, "OnDropPrize");
+		CallPrivate(quest, "OnDropPrize");
+		for (int i = 0; i < 52; i++) CallPrivate(quest, "OnFire");
+		Assert.False(quest.IsWaitQuest());
+		CallPrivate(quest, "OnFire");
+		Assert.InRange((int)index.GetValue(quest), 0, 2);
+
+		index.SetValue(quest, -1);
+		quest.Quests[3].TypeParam = 100;
+		CallPrivate(quest, "OnDropPrize");
+		Assert.Equal(3, (int)index.GetValue(quest));
+	}
+
+	[Fact]
 	public void ShopReceiver_DeliveredLabelsAddCoinsOneByOneOrABazooka()
 	{
 		Engine.PrefsFolder = Path.Combine(Path.GetTempPath(), "gallery-rules-" + Guid.NewGuid().ToString("N"));

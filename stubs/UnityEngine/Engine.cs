@@ -29,6 +29,7 @@ namespace UnityEngine
 			public MonoBehaviour mOwner;
 			public IEnumerator mBody;
 			public float mWakeTime;
+			public int mWakeFrame;
 		}
 
 		public static string LoadedLevel { get; private set; }
@@ -104,6 +105,12 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours()) if (b.mAwoken) Call(b, "OnApplicationQuit");
 			PlayerPrefs.Save();
 			QuitRequested = true;
+		}
+
+		// the app goes to the background (true) or comes back (false)
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour b in Behaviours()) if (b.mAwoken) Invoke(b, "OnApplicationPause", paused, true, out bool _);
 		}
 
 		static List<MonoBehaviour> Behaviours()
@@ -240,6 +247,7 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogError("Exception in coroutine of " + r.mOwner.GetType().Name + ": " + e); more = false; }
 			if (!more) { r.mBody = null; return; }
 			r.mWakeTime = r.mBody.Current is WaitForSeconds w ? Time.sTime + w.mSeconds : Time.sTime;
+			r.mWakeFrame = Time.sFrameCount + 1;
 		}
 
 		static void RunCoroutines()
@@ -247,7 +255,7 @@ namespace UnityEngine
 			foreach (Routine r in sRoutines.ToArray())
 			{
 				if (r.mOwner.mDestroyed || r.mOwner.mGameObject.mDestroyed) { sRoutines.Remove(r); continue; }
-				if (!r.mOwner.mGameObject.mActive || Time.sTime < r.mWakeTime) continue;
+				if (!r.mOwner.mGameObject.mActive || Time.sTime < r.mWakeTime || Time.sFrameCount < r.mWakeFrame) continue;
 				Step(r);
 				if (r.mBody == null) sRoutines.Remove(r);
 			}

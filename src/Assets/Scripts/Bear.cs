@@ -107,7 +107,7 @@ public class Bear : MonoBehaviour
 	void Update_Wait()
 	{
 		// 壊れた背景があれば回収して修理を始める
-		RepairObject[] objects = FindRepairObjects();
+		RepairObject[] objects = FindComponents<RepairObject>("RepairObject");
 		for (int i = 0; i < objects.Length; i++)
 		{
 			if (objects[i].IsBroken() && !mRepairs.Contains(objects[i]))
@@ -123,6 +123,16 @@ public class Bear : MonoBehaviour
 			mRepairSeconds = 0.0f;
 			ChangeState("Repair", "Bear_Repair");
 			return;
+		}
+
+		// 景品が無くなった棚に補充する（スペシャルゾーンの棚は SpecialZone が受け持つ）
+		PrizeGenerator[] generators = FindComponents<PrizeGenerator>("PrizeGenerator");
+		for (int i = 0; i < generators.Length; i++)
+		{
+			if (generators[i].Zone == PrizeParameters.EAppearanceZone.NORMAL && !generators[i].IsPrize())
+			{
+				generators[i].Generate();
+			}
 		}
 
 		// プレゼントを渡す
@@ -193,16 +203,16 @@ public class Bear : MonoBehaviour
 		ChangeState("Wait", "Bear_Wait");
 	}
 
-	RepairObject[] FindRepairObjects()
+	T[] FindComponents<T>(string iTag) where T : Component
 	{
-		GameObject[] objects = GameObject.FindGameObjectsWithTag("RepairObject");
-		List<RepairObject> list = new List<RepairObject>();
+		GameObject[] objects = GameObject.FindGameObjectsWithTag(iTag);
+		List<T> list = new List<T>();
 		for (int i = 0; i < objects.Length; i++)
 		{
-			RepairObject repair = objects[i].GetComponent<RepairObject>();
-			if (repair != null)
+			T component = objects[i].GetComponent<T>();
+			if (component != null)
 			{
-				list.Add(repair);
+				list.Add(component);
 			}
 		}
 		return list.ToArray();

@@ -153,6 +153,7 @@ public class Prize : MonoBehaviour {
 			
 			GamePoint.Add( mPoint );
 			PlayerLevel.AddExp( mExp );
+			GameObject.FindWithTag("QuestManager").SendMessage("OnDropPrize");
 		}
 		
 		GameObject lObject = null;
