@@ -164,8 +164,8 @@ public static class Program
 		Frames(1);
 	}
 
-	// a tap on the named on-screen button: a HUD texture, or what the last OnGUI drew by that name
-	// (what OnGUI drew lies over the HUD textures)
+	// a tap on the named on-screen button: what the last OnGUI drew by that name (it lies over
+	// the HUD textures), else a HUD texture
 	static void Press(string name, int nth)
 	{
 		List<GUI.Item> drawn = GUI.LastDrawn;
