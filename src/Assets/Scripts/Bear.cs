@@ -18,6 +18,9 @@ public class Bear : MonoBehaviour
 	private int      mPresentCount = 0;
 	// コインの表示
 	private PlayCoin mPlayCoin = null;
+	// シーンの背景と棚（探しておく）
+	private RepairObject[]   mRepairObjects = null;
+	private PrizeGenerator[] mPrizeGenerators = null;
 
 	public string GetState()
 	{
@@ -87,6 +90,8 @@ public class Bear : MonoBehaviour
 	void Start()
 	{
 		mPlayCoin = GameObject.Find("Coin").GetComponent<PlayCoin>();
+		mRepairObjects = FindComponents<RepairObject>("RepairObject");
+		mPrizeGenerators = FindComponents<PrizeGenerator>("PrizeGenerator");
 		ChangeState("Wait", "Bear_Wait");
 	}
 
@@ -107,13 +112,12 @@ public class Bear : MonoBehaviour
 	void Update_Wait()
 	{
 		// 壊れた背景があれば回収して修理を始める
-		RepairObject[] objects = FindComponents<RepairObject>("RepairObject");
-		for (int i = 0; i < objects.Length; i++)
+		for (int i = 0; i < mRepairObjects.Length; i++)
 		{
-			if (objects[i].IsBroken() && !mRepairs.Contains(objects[i]))
+			if (mRepairObjects[i].IsBroken() && !mRepairs.Contains(mRepairObjects[i]))
 			{
-				objects[i].Recovery();
-				mRepairs.Add(objects[i]);
+				mRepairObjects[i].Recovery();
+				mRepairs.Add(mRepairObjects[i]);
 			}
 		}
 		if (mRepairs.Count > 0)
@@ -126,12 +130,11 @@ public class Bear : MonoBehaviour
 		}
 
 		// 景品が無くなった棚に補充する（スペシャルゾーンの棚は SpecialZone が受け持つ）
-		PrizeGenerator[] generators = FindComponents<PrizeGenerator>("PrizeGenerator");
-		for (int i = 0; i < generators.Length; i++)
+		for (int i = 0; i < mPrizeGenerators.Length; i++)
 		{
-			if (generators[i].Zone == PrizeParameters.EAppearanceZone.NORMAL && !generators[i].IsPrize())
+			if (mPrizeGenerators[i].Zone == PrizeParameters.EAppearanceZone.NORMAL && !mPrizeGenerators[i].IsPrize())
 			{
-				generators[i].Generate();
+				mPrizeGenerators[i].Generate();
 			}
 		}
 
