@@ -325,9 +325,10 @@ public class JobTests
 			"press Setting", "frames 15", "press GUI_SET_009_m00 #2", "frames 2", Game.Back, "press Bullet", "frames 60", "show", "quit");
 		string[] screens = Game.Screens(output);
 		// the tilt's 15 degrees, and the sway while shooting
-		float Yaw(string screen) { return float.Parse(screen.Split("view aim yaw ")[1].Split(' ')[0], CultureInfo.InvariantCulture); }
+		string Aim(string screen) { return screen.Split("view aim yaw ")[1].Split('\n')[0]; }
+		float Yaw(string screen) { return float.Parse(Aim(screen).Split(' ')[0], CultureInfo.InvariantCulture); }
 		Assert.InRange(Yaw(screens[0]), 14.0f, 16.0f);
-		Assert.NotEqual(screens[0].Split("view aim")[1].Split('\n')[0], screens[1].Split("view aim")[1].Split('\n')[0]);
+		Assert.NotEqual(Aim(screens[0]), Aim(screens[1]));
 		Assert.InRange(Yaw(screens[2]), -16.0f, -14.0f);
 		Assert.Equal("1", Game.Saved(save, "HorizonRevers"));
 	}
