@@ -261,10 +261,13 @@ public class JobTests
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, "press Setting", "frames 15",
 			"press GUI_SET_009_m00", "frames 2", "press GUI_SET_008_m00 #2", "frames 2", "press GUI_SET_008_m00 #2", "frames 2", Game.Back,
-			"show", Game.Charge, "press Bullet", "frames 30", "touch 240 400", "show", "quit");
+			"show", Game.Charge, "press Bullet", "frames 30", "touch 240 400", "show", "drop 2", "frames 60", "show", "frames 90", "show", "quit");
 		string[] screens = Game.Screens(output);
 		Assert.DoesNotContain("bgm", screens[0]);
 		Assert.DoesNotContain("se ", screens[1]);
+		// a silent effect lasts as long as its sound would: the prize pop-up comes and goes
+		Assert.Contains("texture Frame (GetPrizeFrame)", screens[2]);
+		Assert.DoesNotContain("GetPrizeFrame", screens[3]);
 		Assert.Equal("1", Game.Saved(save, "PlayingSleeping"));
 		Assert.Equal("1", Game.Saved(save, "BGMMute"));
 		Assert.Equal("1", Game.Saved(save, "SEMute"));
@@ -275,9 +278,10 @@ public class JobTests
 	public void Job17_Help_PagesScrollAndReadingItAllowsTheZoomSliders()
 	{
 		string save = Game.NewSave();
-		string output = Game.Run(save, Game.FirstStart, Game.Charge, "press Help", "frames 15", "show", "drag 240 200 240 600", "frames 5", "show", Game.Back,
+		string output = Game.Run(save, Game.FirstStart, Game.Charge, "press Help", "frames 2", "touch 196 756", "frames 13", "show", "drag 240 200 240 600", "frames 5", "show", Game.Back,
 			"press Bullet", "frames 30", "drag 240 200 240 600", "show", "quit");
 		string[] screens = Game.Screens(output);
+		// a tap on Back while the menu slides in is not taken: the menu comes fully in
 		Assert.Contains("gui texture help0 (0,100 480x400)", screens[0]);
 		Assert.Contains("gui texture help5", screens[0]);
 		// the pages follow the finger: 400 px up

@@ -72,7 +72,7 @@ public class Conveyer : MonoBehaviour
 
             if (rigidbody.position.x - parent.x >= mEndPosition.x)
             {
-                block.localPosition = mStartPosition + (mEndPosition - (rigidbody.position - parent));
+                block.localPosition = mStartPosition + ((rigidbody.position - parent) - mEndPosition);
             }
         }
     }

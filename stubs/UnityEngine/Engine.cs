@@ -20,6 +20,7 @@ namespace UnityEngine
 		internal static List<GameObject> sObjects = new List<GameObject>();
 		internal static bool sLoading;
 		static List<Object> sToDestroy = new List<Object>();
+		static Dictionary<Object, float> sDelayed = new Dictionary<Object, float>();
 		static string sPendingLevel;
 		static List<Routine> sRoutines = new List<Routine>();
 		static Dictionary<(Type, string, bool), MethodInfo> sMethods = new Dictionary<(Type, string, bool), MethodInfo>();
@@ -268,8 +269,15 @@ namespace UnityEngine
 			if (!sToDestroy.Contains(obj)) sToDestroy.Add(obj);
 		}
 
+		// destroyed at the end of the frame in which t seconds of game time have passed
+		internal static void Destroy(Object obj, float t) { sDelayed[obj] = Time.sTime + t; }
+
 		static void FlushDestroy()
 		{
+			foreach (KeyValuePair<Object, float> d in new List<KeyValuePair<Object, float>>(sDelayed))
+			{
+				if (d.Value <= Time.sTime) { sDelayed.Remove(d.Key); Destroy(d.Key); }
+			}
 			while (sToDestroy.Count > 0)
 			{
 				Object[] list = sToDestroy.ToArray();

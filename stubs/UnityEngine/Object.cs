@@ -42,6 +42,7 @@ namespace UnityEngine
 		}
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
+		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

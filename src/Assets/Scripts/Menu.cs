@@ -166,7 +166,7 @@ public class Menu : MonoBehaviour
 
 		CustomGUI.BeginGroup( mRootRect );
 		{
-			if( mIsBackButton && CustomGUI.Button( mBackButtonRect, BackButton.button ) )
+			if( mIsBackButton && CustomGUI.Button( mBackButtonRect, BackButton.button ) && IsControl() )
 			{
 				OnBackButton();
 			}

@@ -11,6 +11,10 @@ public class SoundEndDestroy : MonoBehaviour
 		{
 			audio.Play();
 		}
+		else if(audio)
+		{
+			Destroy(gameObject, audio.clip.length);
+		}
 	}
 
 	private void Start()
