@@ -227,7 +227,7 @@ public class GameMain : MonoBehaviour
       return;
     }
     mPlayer.ToShooting();
-    Sounds.Play(3);
+    Sounds.Play(Sounds.SE_CARTRIDGE_IN);
     mBear.ToWait();
     ++Native.ShootCount;
   }

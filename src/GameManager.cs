@@ -270,12 +270,12 @@ public class GameManager : MonoBehaviour
     }
     PlayCoin.Initialize(date_time);
     sPrizeGeneratorMap.Clear();
-    for (int i = 1; i <= 16; i++) {
+    for (int i = PrizeGenerator.ID_MIN; i <= PrizeGenerator.ID_MAX; i++) {
       string key = string.Format(KEY_FORMAT_PRIZE_GENERATOR_PRIZE_ID, i);
       sPrizeGeneratorMap.Add(i, GetInt(key, 0));
     }
     sPrizeCounts.Clear();
-    for (int i = 1; i <= 128; i++) {
+    for (int i = Prizes.ID_MIN; i <= Prizes.ID_MAX; i++) {
       string key = string.Format(KEY_FORMAT_PRIZE_COUNT, i);
       sPrizeCounts.Add(i, GetInt(key, 0));
     }
@@ -309,13 +309,13 @@ public class GameManager : MonoBehaviour
     }
 
     if (!isSaveInput) {
-      for(int i=1; i <= 16; i++) {
+      for(int i=PrizeGenerator.ID_MIN; i <= PrizeGenerator.ID_MAX; i++) {
         string key = string.Format(KEY_FORMAT_PRIZE_GENERATOR_PRIZE_ID, i);
         SetInt(key, sPrizeGeneratorMap[i]);
       }
     }
 
-    for (int i = 1; i <= 128; i++) {
+    for (int i = Prizes.ID_MIN; i <= Prizes.ID_MAX; i++) {
       string key = string.Format(KEY_FORMAT_PRIZE_COUNT, i);
       SetInt(key, sPrizeCounts[i]);
     }
@@ -324,7 +324,7 @@ public class GameManager : MonoBehaviour
   }
 
   public bool SaveInputGenerator(int num, PrizeGenerator[] generator, int[] prize) {
-    for(int i = 1; i <= 16; i++) {
+    for(int i = PrizeGenerator.ID_MIN; i <= PrizeGenerator.ID_MAX; i++) {
       bool isSetup = false;
       for(int j = 0; j < num; j++) {
         if((generator[j] != null) && generator[j].ID == i) {

@@ -288,7 +288,7 @@ public class DebugMenu : Menu
 			aRect.height = 64.0f;
 			if(CustomGUI.Button(aRect, "SnapShoot cleard"))
 			{
-				for( int i = 0; i < 9; ++i )
+				for( int i = 0; i < (int)SnapShootingParam.RANK.NUM; ++i )
 				{
 					GameManager.SetSnapShootingClear( i, 1 );
 					GameManager.SetSnapShootingStar(i, 2);

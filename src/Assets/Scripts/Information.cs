@@ -57,17 +57,17 @@ public class Information : MonoBehaviour
 			return;
 		}
 		
-		if( GameState.Get( 0 ) )
+		if( GameState.Get( GameState.PAUSE ) )
 		{
 			return;
 		}
 		
-		if( GameState.Get( 2 ) )
+		if( GameState.Get( GameState.QUEST ) )
 		{
 			return;
 		}
 		
-		if( GameState.Get( 8 ) )
+		if( GameState.Get( GameState.SNAP_SHOOTING ) )
 		{
 			return;
 		}

@@ -45,7 +45,7 @@ public class Menu : MonoBehaviour
         mIsBoot         = true;
 		mAppearance     = true;
         SendMessage( "OnAppear", SendMessageOptions.DontRequireReceiver );
-        Sounds.Play( 5 );
+        Sounds.Play( Sounds.SE_MENU_APPEAR );
 	}
 
 	protected bool IsControl()
@@ -152,7 +152,7 @@ public class Menu : MonoBehaviour
 		mResumeObject.BroadcastMessage( "OnMenuDisappear", SendMessageOptions.DontRequireReceiver );
 		mDisappearance = true;
         SendMessage( "OnDisappear", SendMessageOptions.DontRequireReceiver );
-        Sounds.Play( 6 );
+        Sounds.Play( Sounds.SE_MENU_DISAPPEAR );
 	}
 
 	void OnGUI()
@@ -190,7 +190,7 @@ public class Menu : MonoBehaviour
 	
 	void Appear()
 	{
-		mRootRect.x += 48.0f * mAppearDirection;
+		mRootRect.x += Common.MENU_SLIDE_SPEED * mAppearDirection;
 		if( mRootRect.x * mAppearDirection >= 0 )
 		{
 			mRootRect.x  = 0;
@@ -202,7 +202,7 @@ public class Menu : MonoBehaviour
 
 	void Disappear()
 	{
-		mRootRect.x -= 48.0f * mAppearDirection;
+		mRootRect.x -= Common.MENU_SLIDE_SPEED * mAppearDirection;
 		if( mRootRect.x * mAppearDirection <= -480 )
 		{
 			mRootRect.x       = -480 * mAppearDirection;

@@ -96,7 +96,7 @@ public class ObjectSlider : MonoBehaviour
             if( mIsMoving )
             {
                 float pos = Mathf.Clamp( touch.position.y, MoveScreenMin, MoveScreenMax );
-				if( GameState.Get( 2 ) )
+				if( GameState.Get( GameState.QUEST ) )
 				{
 					// クエスト実行時は表示範囲の制限あり
 					mTarget += ( MoveMaxInQuest - MoveMin ) * ( ( pos - mPreviousPosition ) / ( MoveScreenMax - MoveScreenMin ) * MoveVolume );

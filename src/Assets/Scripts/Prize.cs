@@ -159,7 +159,7 @@ public class Prize : MonoBehaviour {
 		GameObject lObject = null;
 		GameMain.CreateObject( Prizes.GetDropEffect(), transform.position, Quaternion.identity );
 
-		Sounds.Play(2);	//！< 音を鳴らす
+		Sounds.Play(Sounds.SE_DROP_PRIZE);	//！< 音を鳴らす
 		
 		if( mDropDisable == false ){
 			if( mSpecialID != 0 ){

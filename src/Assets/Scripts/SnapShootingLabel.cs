@@ -50,7 +50,7 @@ public class SnapShootingLabel : MonoBehaviour
 	public void SetSSLevels()
 	{
 		int i;
-		for(i = 0; i < 9; i++)
+		for(i = 0; i < (int)SnapShootingParam.RANK.NUM; i++)
 		{
 			int clear = GameManager.GetSnapShootingClear(i);
 			int star = GameManager.GetSnapShootingStar(i);
@@ -58,7 +58,7 @@ public class SnapShootingLabel : MonoBehaviour
 			if(clear == 0){
 				break;
 			}
-			if(i == 8 && star != 2){
+			if(i == (int)SnapShootingParam.RANK.KING && star != 2){
 				break;
 			}
 			

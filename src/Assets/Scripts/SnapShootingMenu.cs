@@ -22,8 +22,8 @@ public class SnapShootingMenu : Menu
 		STATE_WAIT,
 		STATE_NUM
 	}
-	public Texture2D[] RankTexture = new Texture2D[9];
-	public GUISkin[] RankSkin = new GUISkin[9];
+	public Texture2D[] RankTexture = new Texture2D[(int)SnapShootingParam.RANK.NUM];
+	public GUISkin[] RankSkin = new GUISkin[(int)SnapShootingParam.RANK.NUM];
 	public GUISkin[] DialogSkin = new GUISkin[2];
 	public Rect DialogPosition = new Rect(0,0,0,0);
 	public Rect DialogYes = new Rect(0,0,0,0);
@@ -168,7 +168,7 @@ public class SnapShootingMenu : Menu
 		{
 			SetTexture[(int)TEXTURE.NEW] = Resources.Load("SnapShoot/new") as Texture2D;
 		}
-		for(int rank = 0; rank < 9; rank++)
+		for(int rank = 0; rank < (int)SnapShootingParam.RANK.NUM; rank++)
 		{
 			SnapShootingParam param = mSnapShootingManager.GetParam(rank);
 			bool unlock = GetUnlock(param);
@@ -305,9 +305,9 @@ public class SnapShootingMenu : Menu
 		{
 			if(GameManager.GetSnapShootingClear(param.UnLockRank) != 0)
 			{
-				if(param.Rank == 8) // 強強は三ツ星とったらアンロック
+				if(param.Rank == (int)SnapShootingParam.RANK.KING) // 強強は三ツ星とったらアンロック
 				{
-					for(int k = 0; k < 8; k++)
+					for(int k = 0; k < (int)SnapShootingParam.RANK.KING; k++)
 					{
 						if(GameManager.GetSnapShootingStar(k) < 2)
 						{
@@ -458,7 +458,7 @@ public class SnapShootingMenu : Menu
 		position = new Rect((480 - SetTexture[(int)TEXTURE.HAYAUCHI_EX].width)/2, 112+mScrollY, SetTexture[(int)TEXTURE.HAYAUCHI_EX].width * 1, SetTexture[(int)TEXTURE.HAYAUCHI_EX].height * 1);
 		CustomGUI.DrawTexture(position, SetTexture[(int)TEXTURE.HAYAUCHI_EX]);
 		
-		for(int index = 0; index < 9; index++)
+		for(int index = 0; index < (int)SnapShootingParam.RANK.NUM; index++)
 		{
 			tmpx = index % 3;
 			tmpy = index / 3;

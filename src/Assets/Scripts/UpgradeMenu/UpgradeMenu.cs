@@ -78,7 +78,7 @@ public class UpgradeMenu : Menu
             return;
         if (Upgrade.UpgradeGun(false))
         {
-            Sounds.Play(8);
+            Sounds.Play(Sounds.SE_UPGRADE);
             UpdateStatus();
         }
     }
@@ -89,7 +89,7 @@ public class UpgradeMenu : Menu
             return;
         if (Upgrade.UpgradeBullet(false))
         {
-            Sounds.Play(8);
+            Sounds.Play(Sounds.SE_UPGRADE);
             UpdateStatus();
         }
     }
