@@ -154,7 +154,7 @@ public class GameMain : MonoBehaviour
 
     int exp = PlayerLevel.GetExp();
     int exp_up = PlayerLevel.GetLevelUpExp();
-    float exp_ratio = (exp_up > 0) ? ((float)exp / (float)exp_up) : 0;
+    float exp_ratio = (exp_up > 0) ? ((float)exp / exp_up) : 0;
     mExp.text = string.Format("{0}/{1}", exp, exp_up);
     Vector3 pos = mExpGaugePosition;
     pos.x -= mExpGaugeScale.x * (1.0f-exp_ratio) * 0.5f;
@@ -357,7 +357,7 @@ public class GameMain : MonoBehaviour
         ++collection;
       }
     }
-    float exp_ratio = (float)(collection) / (float)(all);
+    float exp_ratio = (float)collection / all;
     Vector3 pos = mCollectionGaugePosition;
     pos.x -= mCollectionGaugeScale.x * (1.0f-exp_ratio) * 0.5f;
     mCollectionGauge.localPosition = pos;

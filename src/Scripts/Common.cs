@@ -97,22 +97,16 @@ public class Common
 
     public static float RateMoveValue(float iCurrent, float iTarget, float iRate, float iMin)
     {
-        float difference;
-
-        difference = iTarget - iCurrent;
+        float difference = iTarget - iCurrent;
 
         if (Mathf.Abs(difference) < iMin)
         {
             return iTarget;
         }
 
-        float add;
+        float add = difference * iRate;
 
-        add = difference * iRate;
-
-        float absAdd;
-
-        absAdd = Mathf.Abs(add);
+        float absAdd = Mathf.Abs(add);
 
         if (absAdd > 0.0f && absAdd < iMin)
         {

@@ -72,9 +72,7 @@ public class DebugMenu : Menu
 	{
 		CustomGUI.BeginGroup(mGroupRect);
 		{
-			Rect aRect;
-			
-			aRect = new Rect();
+			Rect aRect = new Rect();
 			aRect.x = 8.0f;
 			aRect.y = 8.0f;
 			aRect.width = 128.0f;

@@ -41,7 +41,7 @@ public class Explosion : MonoBehaviour
 		{
 			for(int i = 0; i < aList.Length; ++i)
 			{
-				if(((aHit == true) || (aList[i].transform.position.z < aCurtainZ)))
+				if((aHit == true) || (aList[i].transform.position.z < aCurtainZ))
 				{
 					Rigidbody aRigidbody = aList[i].rigidbody;
 					if(aRigidbody != null && aRigidbody.isKinematic == false)

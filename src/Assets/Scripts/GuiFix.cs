@@ -18,7 +18,7 @@ public class GuiFix : MonoBehaviour
 	{
 		// Scale X，Y
 		Vector3 scale = transform.localScale;
-        scale.y    = scale.x * ( ((float)Screen.width) / ((float)Screen.height) );
+        scale.y    = scale.x * ( (float)Screen.width / Screen.height );
         transform.localScale = scale;
 		Fixed = true;
 	}

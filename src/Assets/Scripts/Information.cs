@@ -121,27 +121,24 @@ public class Information : MonoBehaviour
 
 	public void AddPrize( int iPrizeID )
 	{
-		SData data;
-		 data = new SData();
-		 data.mType   = TYPE_GET_PRIZE;
-        data.mParamI = iPrizeID;
+		SData data = new SData();
+		data.mType   = TYPE_GET_PRIZE;
+		data.mParamI = iPrizeID;
 		mDataQueue.Enqueue( data );
 	}
 
 	public void AddSpecial( int iSpecialID )
 	{
-		SData data;
-		 data = new SData();
-		 data.mType   = TYPE_GET_SPECIAL;
-        data.mParamI = iSpecialID;
+		SData data = new SData();
+		data.mType   = TYPE_GET_SPECIAL;
+		data.mParamI = iSpecialID;
 		mDataQueue.Enqueue( data );
 	}
 
 	public void AddLevelUp()
 	{
-		SData data;
-		 data = new SData();
-		 data.mType   = TYPE_LEVEL_UP;
+		SData data = new SData();
+		data.mType   = TYPE_LEVEL_UP;
 		mDataQueue.Enqueue( data );
 		
 		int level = PlayerLevel.Get();

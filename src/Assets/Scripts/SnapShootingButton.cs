@@ -54,11 +54,11 @@ public class SnapShootingButton : MonoBehaviour
 	{
 		if(sw)
 		{
-			mTexture.guiTexture.texture = IconTexture[0];
+			mTexture.texture = IconTexture[0];
 			mLabelObject.SetSSLevels();
 			mLabelObject.SetEnable(true);
 		}else{
-			mTexture.guiTexture.texture = IconTexture[1];
+			mTexture.texture = IconTexture[1];
 			mLabelObject.SetEnable(false);
 		}
 	}

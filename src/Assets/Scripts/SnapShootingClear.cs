@@ -49,8 +49,8 @@ public class SnapShootingClear : MonoBehaviour
 		TimeText = this.gameObject.GetComponentInChildren<GUIText>();
 		
 		TimeText.text = time;
-		SuccessClear.gameObject.guiTexture.enabled = true;
-		SuccessNewRecord.gameObject.guiTexture.enabled = false;
+		SuccessClear.guiTexture.enabled = true;
+		SuccessNewRecord.guiTexture.enabled = false;
 	}
 	
 	

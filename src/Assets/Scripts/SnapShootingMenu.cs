@@ -383,9 +383,7 @@ public class SnapShootingMenu : Menu
 	
 	void ExecSelect()
 	{
-		int level = -1;
-		
-		level = DrawSelect(true);
+		int level = DrawSelect(true);
 		
 		// 難易度確定
 		if(level != -1 && IsControl() && mPressScrollFlg)

@@ -4,7 +4,7 @@ public static class Util
 {    
     public static float getAspectRatio()
     {
-    	return (float)Screen.height / (float)Screen.width;
+    	return (float)Screen.height / Screen.width;
     }
     
     public static bool IsQuadrateDevice()

@@ -214,8 +214,7 @@ public class SnapShootingManager : MonoBehaviour
 	private void Start()
 	{
 		// カーテンをここで探しておく
-		GameObject[] objects;
-		objects = GameObject.FindGameObjectsWithTag("Curtain");
+		GameObject[] objects = GameObject.FindGameObjectsWithTag("Curtain");
 		for (int i = 0; i < objects.Length; ++i)
 		{
 			if (objects[i].name == "Curtain_Quest")

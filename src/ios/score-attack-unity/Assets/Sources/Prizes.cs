@@ -207,12 +207,11 @@ public class Prizes : MonoBehaviour
 				continue;
 			}
 
-			string iPath;
-			iPath = "Prize/Explanation_" + string.Format("{0:D3}", ((i)/3) + 1);
+			string iPath = "Prize/Explanation_" + string.Format("{0:D3}", i / 3 + 1);
 			iPrize.ExplanationTexture = Resources.Load(iPath) as Texture2D;
-			iPath = "Prize/Name_" + string.Format("{0:D3}", ((i)) + 1);
+			iPath = "Prize/Name_" + string.Format("{0:D3}", i + 1);
             iPrize.NameTexture = Resources.Load(iPath) as Texture2D;
-            iPath = "Prize/Prize_" + string.Format("{0:D3}", ((i)) + 1);
+            iPath = "Prize/Prize_" + string.Format("{0:D3}", i + 1);
             iPrize.Texture = Resources.Load(iPath) as Texture2D;
             iPrize.LoadTextureFlg = true;
             iPrize.PrizeLoadTextureFlg = true;
@@ -221,8 +220,7 @@ public class Prizes : MonoBehaviour
 
 public void LoadTexture(int PrizeID)
 {
-	PrizeParameters iPrize = null;
-	iPrize = GetParameters(PrizeID);
+	PrizeParameters iPrize = GetParameters(PrizeID);
 	if (iPrize == null)
 	{
 		return;
@@ -233,8 +231,7 @@ public void LoadTexture(int PrizeID)
 		return;
 	}
 
-	string iPath;
-	iPath = "Prize/Prize_" + string.Format("{0:D3}", PrizeID);
+	string iPath = "Prize/Prize_" + string.Format("{0:D3}", PrizeID);
 	iPrize.Texture = Resources.Load(iPath) as Texture2D;
 	if (iPrize.Texture == null)
 	{

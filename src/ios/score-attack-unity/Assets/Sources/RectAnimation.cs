@@ -98,8 +98,7 @@ public class RectAnimation
 			return;
 		}
 
-		float iElapsedSeconds = Time.deltaTime;
-		this.mElapsedSeconds += iElapsedSeconds;
+		this.mElapsedSeconds += Time.deltaTime;
 		Rect iSource = mIsOpen ? mClose : mOpen;
 		Rect iTarget = mIsOpen ? mOpen  : mClose;
 		if (mElapsedSeconds < mAnimationSeconds)
