@@ -107,7 +107,7 @@ public class GameMain : MonoBehaviour
       GameState.Set(GameState.PRIZE_ROOM, false);
       BootMenu("CollectionMenu");
     }
-    InializeFirstPrizes();
+    InitializeFirstPrizes();
     GameObject curtainSp = GameObject.Find("Curtain_Special");
     mCurtain = (Curtain)curtainSp.GetComponent("Curtain");
     UpdateCollectionGauge();
@@ -334,7 +334,7 @@ public class GameMain : MonoBehaviour
     }
   }
 
-  void InializeFirstPrizes(){
+  void InitializeFirstPrizes(){
     if (GameManager.GetFirstPrizeGenerator() == 1) {
       return;
     }

@@ -303,7 +303,7 @@ public class GameManager : MonoBehaviour
     if (mSnapShootingManager && mSnapShootingManager.IsPlaying()) {
       isSaveInput = true;
       int num = mSnapShootingManager.GetTempPrizeNum();
-      PrizeGenerator[] generator = mSnapShootingManager.GetTempPrizeGeneratorNum();
+      PrizeGenerator[] generator = mSnapShootingManager.GetTempPrizeGenerator();
       int[] prize = mSnapShootingManager.GetTempPrizeID();
       SaveInputGenerator(num, generator, prize);
     }

@@ -183,7 +183,7 @@ public class RuleTests
 		SnapShootingManager manager = (SnapShootingManager)RuntimeHelpers.GetUninitializedObject(typeof(SnapShootingManager));
 		Assert.Equal("9:05", manager.GetTimeString(9.05f));
 		Assert.Equal("1:05:50", manager.GetTimeString(65.5f));
-		Assert.Equal("1:05", manager.GetetTimeStringMS(65.5f));
+		Assert.Equal("1:05", manager.GetTimeStringMS(65.5f));
 	}
 
 	[Fact]

@@ -21,7 +21,7 @@ public class Common
     //-----------------------------------
     private static bool sIsTouch;
     private static CustomTouch sCustomTouch;
-    private static Vector3 sMousePositoin;
+    private static Vector3 sMousePosition;
 
     //-----------------------------------
     // [ public ]
@@ -62,14 +62,14 @@ public class Common
                 else if (Input.GetMouseButtonUp(0))
                 {
                     sCustomTouch.phase = TouchPhase.Ended;
-                    sCustomTouch.deltaPosition = Input.mousePosition - sMousePositoin;
+                    sCustomTouch.deltaPosition = Input.mousePosition - sMousePosition;
 
                     sIsTouch = true;
                 }
                 else if (Input.GetMouseButton(0))
                 {
                     sCustomTouch.phase = TouchPhase.Moved;
-                    sCustomTouch.deltaPosition = Input.mousePosition - sMousePositoin;
+                    sCustomTouch.deltaPosition = Input.mousePosition - sMousePosition;
 
                     if (sCustomTouch.deltaPosition.sqrMagnitude == 0.0f)
                     {
@@ -81,8 +81,8 @@ public class Common
 
                 if (sIsTouch)
                 {
-                    sMousePositoin = Input.mousePosition;
-                    sCustomTouch.position = sMousePositoin;
+                    sMousePosition = Input.mousePosition;
+                    sCustomTouch.position = sMousePosition;
                 }
             }
 

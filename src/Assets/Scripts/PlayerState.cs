@@ -27,7 +27,7 @@ public abstract class PlayerState : MonoBehaviour {
 	}
 	
 	//-------------------------------------
-	// MohoBehaviour event
+	// MonoBehaviour event
 	//-------------------------------------
 	void Awake(){
 		mPlayer = null;

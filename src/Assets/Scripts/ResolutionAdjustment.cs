@@ -5,49 +5,49 @@ public class ResolutionAdjustment {
 	public const float HEIGHT = 800;
 	
 	public static void CalculateScreenRate(){
-		if(Time.frameCount == mCalclationFrame){
+		if(Time.frameCount == sCalculationFrame){
       return;
     }
-		mAdjustmentRate.x = Screen.width  / WIDTH;
-		mAdjustmentRate.y = Screen.height / HEIGHT;
-		mAdjustmentRateReverce.x = WIDTH  / Screen.width;
-		mAdjustmentRateReverce.y = HEIGHT / Screen.height;
-		mCalclationFrame = Time.frameCount;
+		sAdjustmentRate.x = Screen.width  / WIDTH;
+		sAdjustmentRate.y = Screen.height / HEIGHT;
+		sAdjustmentRateReverse.x = WIDTH  / Screen.width;
+		sAdjustmentRateReverse.y = HEIGHT / Screen.height;
+		sCalculationFrame = Time.frameCount;
 	}
 
 	public static Vector2 GetScreenRate(){
-		return mAdjustmentRate;
+		return sAdjustmentRate;
 	}
 
 	public static Vector2 Convert(Vector2 iPosition){
-		iPosition.x *= mAdjustmentRate.x;
-		iPosition.y *= mAdjustmentRate.y;
+		iPosition.x *= sAdjustmentRate.x;
+		iPosition.y *= sAdjustmentRate.y;
 		return iPosition;
 	}
 	
 	public static Vector2 Reverse(Vector2 iPosition){
-		iPosition.x *= mAdjustmentRateReverce.x;
-		iPosition.y *= mAdjustmentRateReverce.y;
+		iPosition.x *= sAdjustmentRateReverse.x;
+		iPosition.y *= sAdjustmentRateReverse.y;
 		return iPosition;
 	}
 	
 	public static Rect Convert(Rect iRect){
-		iRect.x      *= mAdjustmentRate.x;
-		iRect.y      *= mAdjustmentRate.y;
-		iRect.width  *= mAdjustmentRate.x;
-		iRect.height *= mAdjustmentRate.y;
+		iRect.x      *= sAdjustmentRate.x;
+		iRect.y      *= sAdjustmentRate.y;
+		iRect.width  *= sAdjustmentRate.x;
+		iRect.height *= sAdjustmentRate.y;
 		return iRect;
 	}
 	
 	public static Rect Reverse(Rect iRect){
-		iRect.x      *= mAdjustmentRateReverce.x;
-		iRect.y      *= mAdjustmentRateReverce.y;
-		iRect.width  *= mAdjustmentRateReverce.x;
-		iRect.height *= mAdjustmentRateReverce.y;
+		iRect.x      *= sAdjustmentRateReverse.x;
+		iRect.y      *= sAdjustmentRateReverse.y;
+		iRect.width  *= sAdjustmentRateReverse.x;
+		iRect.height *= sAdjustmentRateReverse.y;
 		return iRect;
 	}
 	
-	private static int     mCalclationFrame      = -1;
-	private static Vector2 mAdjustmentRate        = new Vector2(1,1);
-	private static Vector2 mAdjustmentRateReverce = new Vector2(1,1);
+	private static int     sCalculationFrame      = -1;
+	private static Vector2 sAdjustmentRate        = new Vector2(1,1);
+	private static Vector2 sAdjustmentRateReverse = new Vector2(1,1);
 }

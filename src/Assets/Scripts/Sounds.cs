@@ -26,7 +26,7 @@ public class Sounds : MonoBehaviour
 	private string mActiveBGM;
 	private float mBGMVolume;
 	private bool mPause;
-	private static Sounds mInstance = null;
+	private static Sounds sInstance = null;
 
 	// スタティック BGM 関数.
 	public static void PlayBGM ( string iName )
@@ -84,12 +84,12 @@ public class Sounds : MonoBehaviour
 	// 内部クラスインスタンス取得
 	static private Sounds GetInstance ()
 	{
-		if ( mInstance == null )
+		if ( sInstance == null )
 		{
 			GameObject sounds = GameObject.FindWithTag ( "Sounds" );
-			if ( sounds != null ) mInstance = sounds.GetComponent<Sounds>();
+			if ( sounds != null ) sInstance = sounds.GetComponent<Sounds>();
 		}
-		return mInstance;
+		return sInstance;
 	}
 	// 内部クラスインスタンス取得
 	
@@ -178,7 +178,7 @@ public class Sounds : MonoBehaviour
 	}
 	// 詳細 SE 再生処理
 	
-	// 内部処理 配列から AudioCrip 取得
+	// 内部処理 配列から AudioClip 取得
 	private AudioClip GetAudioClip ( int iID )
 	{
 		if ( iID >= 0 && iID < SoundEffects.Length )
@@ -187,7 +187,7 @@ public class Sounds : MonoBehaviour
 		}
 		return null;
 	}
-	// 内部処理 配列から AudioCrip 取得
+	// 内部処理 配列から AudioClip 取得
 	
 	
 	private void Awake ()

@@ -318,7 +318,7 @@ public class SnapShootingManager : MonoBehaviour
 	}
 
 		// 時間取得
-	public string GetetTimeStringMS(float time)
+	public string GetTimeStringMS(float time)
 	{
 		string retTmp;
 		int tmpTime = (int)(time * 100f);		// 小数表示に直して
@@ -532,7 +532,7 @@ public class SnapShootingManager : MonoBehaviour
 					mTime = mTimeOut;
 					mTransform = CreateObject(WhiteOut);
 					Sounds.PlayBGM(null);
-					mState = "Exlosition";
+					mState = "Explosion";
 					
 					if (mSnapShootingTimer != null)
 					{
@@ -557,7 +557,7 @@ public class SnapShootingManager : MonoBehaviour
 	}
 
 	// 爆発
-	void Update_Exlosition()
+	void Update_Explosion()
 	{
 		if (mTransform == null)
 		{
@@ -889,8 +889,8 @@ public class SnapShootingManager : MonoBehaviour
 		return mTempPrizeID;
 	}
 
-	// 保存している数
-	public PrizeGenerator[] GetTempPrizeGeneratorNum()
+	// 保存している生成機
+	public PrizeGenerator[] GetTempPrizeGenerator()
 	{
 		return mTempPrizeGenerator;
 	}
