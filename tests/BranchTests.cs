@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The branches and error paths of the jobs, through the example.
+// The branches and error paths of what the game does, through the example.
 public class BranchTests
 {
 	[Fact]

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on, called in this process on the scripts' static classes; one
+// The rules the game rests on, called in this process on the scripts' static classes; one
 // collection, so that no two of them touch the scripts' statics at once.
 [Collection("statics")]
 public class RuleTests

@@ -2,11 +2,11 @@ using System;
 using System.Globalization;
 using Xunit;
 
-// One test a job of shared/PLAN.md, through the example as a player drives it.
-public class JobTests
+// One test for each thing the game does, through the example as a player drives it.
+public class PlayTests
 {
 	[Fact]
-	public void Job01_Start_LoadsGameMainAndShowsTheHud()
+	public void Start_LoadsGameMainAndShowsTheHud()
 	{
 		string output = Game.Run(Game.NewSave(), "frames 1", "show", "frames 4", "show", "quit");
 		Assert.Contains("scene Splash", Game.Screens(output)[0]);
@@ -22,7 +22,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_SaveAndResume_AutosavesWhileIdleAndGoesOnNextStart()
+	public void SaveAndResume_AutosavesWhileIdleAndGoesOnNextStart()
 	{
 		string save = Game.NewSave();
 		// no quit: only the autosave keeps the charge
@@ -39,7 +39,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job03_PlayCoinsHeal_OneCoinAfterTenMinutesAndTheSecondsShown()
+	public void PlayCoinsHeal_OneCoinAfterTenMinutesAndTheSecondsShown()
 	{
 		string save = Game.NewSave();
 		Game.SaveNoCoin(save, DateTime.Now.AddSeconds(-700));
@@ -49,7 +49,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job04_ChargeBullets_ACoinBecomesACartridge()
+	public void ChargeBullets_ACoinBecomesACartridge()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, "show", Game.Charge, "show", "quit");
@@ -63,7 +63,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_Shoot_ATouchFiresAndUsesABullet()
+	public void Shoot_ATouchFiresAndUsesABullet()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, "press Bullet", "frames 30", "show", "touch 240 400", "frames 40", "show", "quit");
@@ -74,7 +74,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_WinAPrize_PointsExpBulletsAndItsCount()
+	public void WinAPrize_PointsExpBulletsAndItsCount()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "show", "drop 2", "frames 5", "show", "frames 100", "show", "quit");
@@ -99,7 +99,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_LevelUp_ThroughTheExpTableToAQuest()
+	public void LevelUp_ThroughTheExpTableToAQuest()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot,
@@ -115,7 +115,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job08_Specials_TheLaserFiresForItsTimeAndTheBazookaExplodes()
+	public void Specials_TheLaserFiresForItsTimeAndTheBazookaExplodes()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot,
@@ -136,7 +136,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_SpecialZone_TheCurtainOpensOnSpecialPrizesAndCloses()
+	public void SpecialZone_TheCurtainOpensOnSpecialPrizesAndCloses()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "show", "drop 2", "frames 100", "show", "drop 7", "frames 100", "show", "frames 300", "show", "quit");
@@ -150,7 +150,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_BossQuest_TargetsShotInTimeWinCoinsAndASpecial()
+	public void BossQuest_TargetsShotInTimeWinCoinsAndASpecial()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot,
@@ -175,7 +175,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_SnapShooting_ClearedRoundRecordsTimeStarsAndCoins()
+	public void SnapShooting_ClearedRoundRecordsTimeStarsAndCoins()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "frames 40", Game.SnapRankZero, "press dialog_y", "frames 160", "show",
@@ -194,7 +194,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_Upgrade_PointsBuyTheNextGun()
+	public void Upgrade_PointsBuyTheNextGun()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press GamePoint", "type 500", Game.Back,
@@ -208,7 +208,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job13_Shop_APurchaseGoesToBillingWhichAnswersUnpaid()
+	public void Shop_APurchaseGoesToBillingWhichAnswersUnpaid()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, "press Shop", "frames 15", "press Bazooka", "frames 60", "show", "quit");
@@ -218,7 +218,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job14_Collection_ListsTheWonPrizeAndItsDetailTurnsAndZooms()
+	public void Collection_ListsTheWonPrizeAndItsDetailTurnsAndZooms()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot, "drop 2", "frames 100",
@@ -238,7 +238,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job15_PrizeRoom_OnceAllAreCollectedAndBackToTheCollection()
+	public void PrizeRoom_OnceAllAreCollectedAndBackToTheCollection()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press False", Game.Back,
@@ -256,7 +256,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job16_Settings_KeptAndTheMutesSilenceTheSounds()
+	public void Settings_KeptAndTheMutesSilenceTheSounds()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, "press Setting", "frames 15",
@@ -275,7 +275,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job17_Help_PagesScrollAndReadingItAllowsTheZoomSliders()
+	public void Help_PagesScrollAndReadingItAllowsTheZoomSliders()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, "press Help", "frames 2", "touch 196 756", "frames 13", "show", "drag 240 200 240 600", "frames 5", "show", Game.Back,
@@ -291,7 +291,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job18_DebugMenu_EditsValuesClearsSnapRanksAndResetsTheGame()
+	public void DebugMenu_EditsValuesClearsSnapRanksAndResetsTheGame()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press PlayCoin", "type 9", "press Level", "type 3", "press Upgrade",
@@ -307,7 +307,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job19_PlayGuide_ForAFirstStart()
+	public void PlayGuide_ForAFirstStart()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, "frames 5", "show", "press SnapShooting", "press Tutorial1", "frames 5", "show", Game.Charge, Game.Shot, "frames 40", "show", "quit");
@@ -322,7 +322,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job20_Aim_TiltTurnsTheAimAndTheReversalTurnsItBack()
+	public void Aim_TiltTurnsTheAimAndTheReversalTurnsItBack()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, "tilt 0.5 0", "press Bullet", "frames 60", "show", "frames 3", "show", "touch 240 400", "frames 40",
@@ -338,7 +338,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job21_Repair_TheBearPutsBlownSceneryBack()
+	public void Repair_TheBearPutsBlownSceneryBack()
 	{
 		string save = Game.NewSave();
 		string output = Game.Run(save, Game.FirstStart, Game.Charge, Game.Shot,
