@@ -294,7 +294,8 @@ public class PlayTests
 	public void DebugMenu_EditsValuesClearsSnapRanksAndResetsTheGame()
 	{
 		string save = Game.NewSave();
-		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press PlayCoin", "type 9", "press Level", "type 3", "press Upgrade",
+		// a number too large for the points is let go, and the fields after it are still taken
+		string output = Game.Run(save, Game.FirstStart, Game.DebugMenu, "press PlayCoin", "type 9", "press GamePoint", "type 99999999999", "press Level", "type 3", "press Upgrade",
 			"drag 240 200 240 700", "frames 5", "press SnapShoot cleard", Game.Back, "show", "quit");
 		string screen = Game.Screens(output)[0];
 		Assert.Contains("text Count: 9", screen);

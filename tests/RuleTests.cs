@@ -52,14 +52,17 @@ public class RuleTests
 		Upgrade.SetGunIndex(0);
 		Make<Upgrade>(u =>
 		{
-			u.Guns = new UpgradeParameters[] { new UpgradeParameters { RequiredPoints = 300 }, new UpgradeParameters { RequiredPoints = 0 } };
-			u.Bullets = new UpgradeParameters[] { new UpgradeParameters { RequiredPoints = 300 } };
+			u.Guns = new UpgradeParameters[] { new UpgradeParameters { RequiredPoints = 1000 }, new UpgradeParameters { RequiredPoints = 0 } };
+			u.Bullets = new UpgradeParameters[] { new UpgradeParameters { RequiredPoints = 1000 } };
 		});
-		GamePoint.Set(299);
+		// exactly the points for the next gun: the upgrade button blinks
+		GamePoint.Set(1000);
+		Assert.True(Upgrade.IsAvaliableToUpgrade());
+		GamePoint.Set(999);
 		Assert.False(Upgrade.UpgradeGun(false));
-		Assert.Equal(299, GamePoint.Get());
+		Assert.Equal(999, GamePoint.Get());
 		Assert.Equal(0, Upgrade.GetCurrentGunIndex());
-		GamePoint.Set(350);
+		GamePoint.Set(1050);
 		Assert.True(Upgrade.UpgradeGun(false));
 		Assert.Equal(50, GamePoint.Get());
 		Assert.False(Upgrade.UpgradeGun(true));
@@ -221,6 +224,53 @@ public class RuleTests
 		quest.Quests[3].TypeParam = 100;
 		CallPrivate(quest, "OnDropPrize");
 		Assert.Equal(3, (int)index.GetValue(quest));
+
+		// a chance of 99 percent misses now and then
+		quest.Quests[3].TypeParam = 99;
+		UnityEngine.Random.InitState(1);
+		int drawn = 0;
+		for (int i = 0; i < 1000; i++)
+		{
+			index.SetValue(quest, -1);
+			CallPrivate(quest, "OnDropPrize");
+			if ((int)index.GetValue(quest) == 3) drawn++;
+		}
+		Assert.InRange(drawn, 900, 999);
+	}
+
+	[Fact]
+	public void SpecialZone_EitherShelfFillsFirstAndTheZoneOpensAtItsRate()
+	{
+		SpecialZone zone = (SpecialZone)RuntimeHelpers.GetUninitializedObject(typeof(SpecialZone));
+		PrizeGenerator[] generators = new PrizeGenerator[2];
+		for (int i = 0; i < 2; i++) generators[i] = (PrizeGenerator)RuntimeHelpers.GetUninitializedObject(typeof(PrizeGenerator));
+		typeof(SpecialZone).GetField("mGenerators", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(zone, generators);
+		UnityEngine.Random.InitState(1);
+		int lastFirst = 0;
+		for (int trial = 0; trial < 20; trial++)
+		{
+			foreach (PrizeGenerator g in generators)
+			{
+				GameObject prize = new GameObject("prize");
+				prize.AddComponent<Rigidbody>().isKinematic = true;
+				typeof(PrizeGenerator).GetField("mPrize", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(g, prize);
+			}
+			CallPrivate(zone, "Update");
+			if (generators[1].IsPrizeActive()) lastFirst++;
+			Assert.NotEqual(generators[0].IsPrizeActive(), generators[1].IsPrizeActive());
+		}
+		Assert.InRange(lastFirst, 1, 19);
+
+		FieldInfo reserve = typeof(SpecialZone).GetField("mReserveOpen", BindingFlags.Instance | BindingFlags.NonPublic);
+		zone.StartRate = 99;
+		int opened = 0;
+		for (int i = 0; i < 1000; i++)
+		{
+			reserve.SetValue(zone, false);
+			zone.StartZone(false);
+			if ((bool)reserve.GetValue(zone)) opened++;
+		}
+		Assert.InRange(opened, 900, 999);
 	}
 
 	[Fact]
@@ -236,11 +286,14 @@ public class RuleTests
 		Assert.Equal(1, PlayCoin.Get());
 		for (int i = 0; i < 30; i++) Engine.Frame();
 		Assert.Equal(3, PlayCoin.Get());
+		shop.addCoin(0);
+		Assert.Equal(3, PlayCoin.Get());
 		shop.addItem("specialbazooka");
 		Assert.Equal(1, SpecialBullet.GetShopSpecialCount());
 		shop.addItem("gift");
 		Assert.Equal(3, PlayCoin.Get());
 		Assert.Equal(1, SpecialBullet.GetShopSpecialCount());
 		Assert.Contains("i\tCoinCount\t3", File.ReadAllText(Path.Combine(Engine.PrefsFolder, "PlayerPrefs.txt")));
+		Assert.Contains("i\tpaid_coins\t0", File.ReadAllText(Path.Combine(Engine.PrefsFolder, "PlayerPrefs.txt")));
 	}
 }

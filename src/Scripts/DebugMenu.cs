@@ -352,11 +352,17 @@ public class DebugMenu : Menu
 		catch (System.FormatException)
 		{
 		}
+		catch (System.OverflowException)
+		{
+		}
 		try
 		{
 		    Cartridge.SetBulletCount(int.Parse(mBulletCount));
 		}
 		catch (System.FormatException)
+		{
+		}
+		catch (System.OverflowException)
 		{
 		}
 		try
@@ -366,6 +372,9 @@ public class DebugMenu : Menu
 		catch (System.FormatException)
 		{
 		}
+		catch (System.OverflowException)
+		{
+		}
 		try
 		{
 			PlayerLevel.Set(int.Parse(mLevel));
@@ -373,11 +382,17 @@ public class DebugMenu : Menu
 		catch (System.FormatException)
 		{
 		}
+		catch (System.OverflowException)
+		{
+		}
 		try
 		{
 			PlayerLevel.SetExp(int.Parse(mExp));
 		}
 		catch (System.FormatException)
+		{
+		}
+		catch (System.OverflowException)
 		{
 		}
 		SpecialBullet.SetCurrent(mSpecialBulletIDs[mSpecialBulletIndex]);
@@ -388,12 +403,18 @@ public class DebugMenu : Menu
 		catch (System.FormatException)
 		{
 		}
+		catch (System.OverflowException)
+		{
+		}
 		GameObject.FindWithTag("GameMain").BroadcastMessage("OnUpgrade");
 		try
 		{
 			GameManager.SetGeneratorPrizeID(1, int.Parse(mPrizeID_1));
 		}
 		catch (System.FormatException)
+		{
+		}
+		catch (System.OverflowException)
 		{
 		}
 		try
@@ -403,11 +424,17 @@ public class DebugMenu : Menu
 		catch (System.FormatException)
 		{
 		}
+		catch (System.OverflowException)
+		{
+		}
 		try
 		{
 			SpecialBullet.SetShopSpecialCount(int.Parse(mShopSpecialCount));
 		}
 		catch (System.FormatException)
+		{
+		}
+		catch (System.OverflowException)
 		{
 		}
 		

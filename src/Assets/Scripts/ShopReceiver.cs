@@ -95,7 +95,7 @@ public class ShopReceiver : MonoBehaviour
 	
     private IEnumerator addCoins() {
         GameObject playCoin = GameObject.Find("Coin");
-        while (true) {
+        while (paidCoins > 0) {
             PlayCoin.Add(1);
             paidCoins -= 1;
             playCoin.animation.Play("Coin_Action");

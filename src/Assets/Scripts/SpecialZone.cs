@@ -47,7 +47,7 @@ public class SpecialZone : MonoBehaviour
 		
 		if(mGenerateSeconds >= GenerateSeconds)
 		{
-			int offset = Random.Range(0, mGenerators.Length-1);
+			int offset = Random.Range(0, mGenerators.Length);
 			for(int index = 0; index < mGenerators.Length; index++)
 			{
 				int addr = (offset + index) % mGenerators.Length;
@@ -100,7 +100,7 @@ public class SpecialZone : MonoBehaviour
 	public void StartZone(bool iForce)
 	{
 		// 出現チャンス
-		if(!iForce) if(Random.Range(0,99) >= StartRate) return;
+		if(!iForce) if(Random.Range(0,100) >= StartRate) return;
 
 		mReserveOpen = true;
 	}

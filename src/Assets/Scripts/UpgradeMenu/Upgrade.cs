@@ -81,7 +81,7 @@ public class Upgrade : MonoBehaviour
             return false;
         for (int gun = GetCurrentGunIndex(); gun < sGuns.Length - 1; gun++)
         {
-            if (point > sGuns[gun].RequiredPoints)
+            if (point >= sGuns[gun].RequiredPoints)
             {
                 sLastRecordPoint = point;
                 return true;
@@ -89,7 +89,7 @@ public class Upgrade : MonoBehaviour
         }
         for (int bullet = GetCurrentBulletIndex(); bullet < sBullets.Length - 1; bullet++)
         {
-            if (point > sBullets[bullet].RequiredPoints)
+            if (point >= sBullets[bullet].RequiredPoints)
             {
                 sLastRecordPoint = point;
                 return true;

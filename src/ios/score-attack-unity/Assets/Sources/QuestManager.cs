@@ -424,7 +424,7 @@ public class QuestManager : MonoBehaviour
 			}
 
 			// 抽選に通過していたらクエスト開始演出を登録
-			if (Random.Range(0, 99) < iQuest.TypeParam)
+			if (Random.Range(0, 100) < iQuest.TypeParam)
 			{
 				mQuestIndex = i;
 				break;
