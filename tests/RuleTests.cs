@@ -245,6 +245,7 @@ public class RuleTests
 		PrizeGenerator[] generators = new PrizeGenerator[2];
 		for (int i = 0; i < 2; i++) generators[i] = (PrizeGenerator)RuntimeHelpers.GetUninitializedObject(typeof(PrizeGenerator));
 		typeof(SpecialZone).GetField("mGenerators", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(zone, generators);
+		FieldInfo prizeField = typeof(PrizeGenerator).GetField("mPrize", BindingFlags.Instance | BindingFlags.NonPublic);
 		UnityEngine.Random.InitState(1);
 		int lastFirst = 0;
 		for (int trial = 0; trial < 20; trial++)
@@ -253,7 +254,7 @@ public class RuleTests
 			{
 				GameObject prize = new GameObject("prize");
 				prize.AddComponent<Rigidbody>().isKinematic = true;
-				typeof(PrizeGenerator).GetField("mPrize", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(g, prize);
+				prizeField.SetValue(g, prize);
 			}
 			CallPrivate(zone, "Update");
 			if (generators[1].IsPrizeActive()) lastFirst++;
@@ -293,7 +294,8 @@ public class RuleTests
 		shop.addItem("gift");
 		Assert.Equal(3, PlayCoin.Get());
 		Assert.Equal(1, SpecialBullet.GetShopSpecialCount());
-		Assert.Contains("i\tCoinCount\t3", File.ReadAllText(Path.Combine(Engine.PrefsFolder, "PlayerPrefs.txt")));
-		Assert.Contains("i\tpaid_coins\t0", File.ReadAllText(Path.Combine(Engine.PrefsFolder, "PlayerPrefs.txt")));
+		string prefs = File.ReadAllText(Path.Combine(Engine.PrefsFolder, "PlayerPrefs.txt"));
+		Assert.Contains("i\tCoinCount\t3", prefs);
+		Assert.Contains("i\tpaid_coins\t0", prefs);
 	}
 }
